@@ -1,0 +1,85 @@
+using UnityEngine;
+
+public class Enemy : MonoBehaviour {
+
+	private GameManagerBuildBox gameManagerScript;
+
+	public Color obstacleColor= Color.red;
+
+	void Start () {
+		setGameManager ();
+	}
+
+	void setGameManager() {
+
+		if (gameManagerScript == null) {
+			GameObject gameManager = GameObject.FindGameObjectWithTag ("GameManager");
+			gameManagerScript = gameManager.GetComponent<GameManagerBuildBox> ();
+		}
+	}
+	
+	void Update () {
+		setGameManager ();
+	}
+
+	void OnTriggerEnter(Collider collision1) {
+
+		if (gameManagerScript == null) {
+			return;
+		}
+
+		// Skips hits after the run has ended, so a second obstacle can't trigger another game
+		// over.
+		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER) {
+
+			if (collision1.gameObject.tag == "Player") {
+
+				GameObject gameManager = GameObject.FindGameObjectWithTag ("GameManager");
+				GameManagerBuildBox gameManagerScript = gameManager.GetComponent<GameManagerBuildBox> ();
+
+				// Normal hit ends the run; with a power-up on, the obstacle breaks instead;
+				// turnOffEnemy alone ignores the hit.
+				if (!gameManagerScript.turnOffEnemy && !gameManagerScript.isPowerUpOn) {
+
+					gameManagerScript.gameOver ();
+
+					gameManagerScript.playerDeath.transform.position = collision1.gameObject.transform.position;
+					gameManagerScript.playerDeath.transform.rotation = collision1.gameObject.transform.rotation;
+
+					int char_id = UserDefaultsHandler.getSelectedPlayer ();
+
+					// Selected player ids from 2000 up play a death animation; lower ids are just
+					// hidden.
+					if (char_id >= 2000) {
+						collision1.gameObject.GetComponent<ModelPrefabs> ().deathAnimateChar ();
+					} else {
+						collision1.gameObject.SetActive (false);
+					}
+
+					// The death burst copies the player's particle material so it matches the
+					// player's look.
+					Material contactMaterial = collision1.gameObject.GetComponentInChildren<ParticleSystem>().GetComponent<Renderer> ().material;
+
+					gameManagerScript.playerDeath.GetComponent<ParticleSystem> ().GetComponent<Renderer> ().material = contactMaterial;
+
+					// Toggling off then on restarts the death effect even if it was already
+					// active.
+					gameManagerScript.playerDeath.SetActive (false);
+					gameManagerScript.playerDeath.SetActive (true);
+
+					ObstaclesController obstacleController = GameObject.FindGameObjectWithTag ("ObstacleController").GetComponent<ObstaclesController> ();
+					// Needs an ObstacleBuildBox on a parent of this object.
+					obstacleController.playerDeathWithObject (base.GetComponentInParent<ObstacleBuildBox> ().gameObject);
+				} else if (gameManagerScript.isPowerUpOn) {
+					base.transform.gameObject.SetActive (false);
+					gameManagerScript.showObstacleBrokenInPowerUp (base.transform.position, obstacleColor);
+				}
+			}
+		}
+	}
+
+	void OnCollisionEnter(Collision collision1) {
+
+
+	}
+}
