@@ -28,11 +28,11 @@ public class ParentObstacleController : MonoBehaviour {
 		obstacleInd = obstacleIndex;
 
 
-		if (obstacleIndex >= GameManagerBuildBox.Obstacles.Random_Spikes && obstacleIndex <= GameManagerBuildBox.Obstacles.Full_Spikes) 
+		if (obstacleIndex >= GameManagerBuildBox.Obstacles.Coin && obstacleIndex <= GameManagerBuildBox.Obstacles.Cube_Single_Moving) 
 		{
 			child.GetComponent<SpikesController> ().setSpikesWithMovingState (obstacleIndex, movingState);
 		} 
-		else if (obstacleIndex >= GameManagerBuildBox.Obstacles.Random_CShape && obstacleIndex <= GameManagerBuildBox.Obstacles.Street_CShape) 
+		else if (obstacleIndex >= GameManagerBuildBox.Obstacles.CShape && obstacleIndex <= GameManagerBuildBox.Obstacles.CShape_YoyoRotation) 
 		{
 			// C-shape obstacles ignore movingState; they only take the index and start with their
 			// mesh hidden.
@@ -40,7 +40,7 @@ public class ParentObstacleController : MonoBehaviour {
 			child.GetComponent<CShapeController> ().cShapeMesh.SetActive (false);
 
 		} 
-		else if (obstacleIndex >= GameManagerBuildBox.Obstacles.M_RS && obstacleIndex <= GameManagerBuildBox.Obstacles.M_CUBE) 
+		else if (obstacleIndex >= GameManagerBuildBox.Obstacles.M_Spike_Alternate_2 && obstacleIndex <= GameManagerBuildBox.Obstacles.M_Spike_Sequential) 
 		{
             Debug.Log("setObstacle");
 			child.GetComponent<MissionSpikesController> ().setSpikesWithMovingState (obstacleIndex, movingState);

@@ -72,7 +72,8 @@ public class RotateDirectionChangeOnHold : MonoBehaviour
 
     void Update () {
 
-       
+        changeDirection();
+        transform.Rotate(0, 0, direction * speed * Time.deltaTime);
 
     }
 
