@@ -58,7 +58,7 @@ public class Enemy : MonoBehaviour {
 
 					// The death burst copies the player's particle material so it matches the
 					// player's look.
-					Material contactMaterial = collision1.gameObject.GetComponentInChildren<ParticleSystem>().GetComponent<Renderer> ().material;
+					Material contactMaterial = collision1.gameObject.GetComponentInChildren<ParticleSystem>(true).GetComponent<Renderer> ().material;
 
 					gameManagerScript.playerDeath.GetComponent<ParticleSystem> ().GetComponent<Renderer> ().material = contactMaterial;
 

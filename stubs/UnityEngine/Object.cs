@@ -35,6 +35,12 @@ namespace UnityEngine
 
 		public static T Instantiate<T> (T original) where T : Object => (T)Engine.clone (original, null);
 		public static T Instantiate<T> (T original, Transform parent) where T : Object => (T)Engine.clone (original, parent);
+		/// <summary>Active scene objects only.</summary>
+		public static T[] FindObjectsOfType<T> () where T : Object =>
+			Engine.objects.Where (o => o.activeInHierarchy && !o.isAsset).SelectMany (o => o.components.OfType<T> ()).Where (c => !c.destroyed).ToArray ();
+
+		public static T FindObjectOfType<T> () where T : Object => FindObjectsOfType<T> ().FirstOrDefault ();
+
 		public static void Destroy (Object obj) { Engine.destroyLater (obj); }
 		public static void Destroy (Object obj, float delay) { Engine.destroyLater (obj); }
 		public static void DontDestroyOnLoad (Object obj)
@@ -115,7 +121,7 @@ namespace UnityEngine
 		public Component GetComponent (string type) => components.FirstOrDefault (c => c.GetType ().Name == type && !c.destroyed);
 		public T[] GetComponents<T> () => components.Where (c => c is T && !c.destroyed).Cast<T> ().ToArray ();
 
-		public T GetComponentInChildren<T> () => GetComponentsInChildren<T> ().FirstOrDefault ();
+		public T GetComponentInChildren<T> (bool includeInactive = false) => GetComponentsInChildren<T> (includeInactive).FirstOrDefault ();
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false)
 		{
@@ -177,7 +183,7 @@ namespace UnityEngine
 		public Component GetComponent (Type type) => owner.GetComponent (type);
 		public Component GetComponent (string type) => owner.GetComponent (type);
 		public T[] GetComponents<T> () => owner.GetComponents<T> ();
-		public T GetComponentInChildren<T> () => owner.GetComponentInChildren<T> ();
+		public T GetComponentInChildren<T> (bool includeInactive = false) => owner.GetComponentInChildren<T> (includeInactive);
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) => owner.GetComponentsInChildren<T> (includeInactive);
 		public T GetComponentInParent<T> () => owner.GetComponentInParent<T> ();
 		public bool CompareTag (string t) => owner.tag == t;
