@@ -389,6 +389,9 @@ public static class Scenes
 			}
 			Make ("Icon", tile.transform.GetChild (3));
 			Label (tile.transform.GetChild (3), "Amount");
+			for (int i = 2; i < 5; i++) {
+				tile.transform.GetChild (i).gameObject.SetActive (false);
+			}
 			return scrollObj;
 		}
 		GameObject balls = Grid ("scrollBalls", "Balls", UserDefaultsHandler.CharTotalNumber + 1);
@@ -412,6 +415,9 @@ public static class Scenes
 		shop.btnCurrencyInActive = Make ("btnCurrencyInActive", canvas.transform);
 		Label (shop.btnCurrencyInActive.transform, "price");
 		FillUi (shop, canvas.transform);
+		foreach (GameObject button in new[] { shop.btnBuy, shop.btnBuyCancel, shop.btnOkBig, shop.btnOkSmall, shop.btnWatchVideo, shop.btnCurrencyActive, shop.btnCurrencyInActive }) {
+			button.transform.SetParent (shop.popUp.transform);
+		}
 		Popup (shop.popUp);
 		shop.progressBar.AddComponent<EnergyBar> ();
 	}

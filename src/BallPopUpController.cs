@@ -62,10 +62,6 @@ public class BallPopUpController : MonoBehaviour {
 		showSprite (UserDefaultsHandler.getBallSpritePath (balls[0] + 1));
 	}
 
-	public void clickClose () {
-		gameObject.SetActive (false);
-	}
-
 	public string getChallengeStatusForCharIndex (int charIndex) {
 		return ChallengeCompletedController.getChallengeStatus (charIndex);
 	}

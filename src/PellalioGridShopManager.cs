@@ -327,7 +327,7 @@ public class PellalioGridShopManager : MonoBehaviour {
 
                 backgrundImage.GetComponent<Image> ().sprite = unlockedFrame;
 
-                textMoney.GetComponent<Text> ().text = "" + tubePrice (i);
+                textMoney.GetComponent<Text> ().text = "" + tubePrice (i - 1);
 
                 checkImg.SetActive (false);
                 currencyImg.SetActive (false);
