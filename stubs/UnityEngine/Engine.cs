@@ -94,8 +94,10 @@ namespace UnityEngine
 		/// <summary>Forgets every object, invoke and coroutine (saved prefs stay).</summary>
 		public static void Reset ()
 		{
-			objects.ForEach (o => o.destroyed = true);
-			behaviours.ForEach (b => b.destroyed = true);
+			deferWake = 0;
+			foreach (GameObject go in objects.Where (o => o.transform.parentTransform == null).ToList ()) {
+				destroyNow (go);
+			}
 			objects.Clear ();
 			behaviours.Clear ();
 			colliders.Clear ();
@@ -108,7 +110,7 @@ namespace UnityEngine
 			Exceptions.Clear ();
 			pendingScene = null;
 			CurrentScene = null;
-			deferWake = 0;
+			Time.time = 0;
 		}
 
 		public static void Run (int frames)
@@ -125,7 +127,7 @@ namespace UnityEngine
 		public static void Step ()
 		{
 			FrameCount++;
-			Time.time += Time.deltaTime;
+			Time.time = (float)(Time.time + (double)Time.deltaTime);
 			Input.beginFrame ();
 			for (int round = 0; round < 10; round++) {
 				MonoBehaviour[] toStart = behaviours.Where (b => !b.started && runs (b)).ToArray ();
@@ -435,7 +437,7 @@ namespace UnityEngine
 			Assembly engine = typeof (Engine).Assembly;
 			for (Type t = from.GetType (); t != null && t != typeof (Object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized || f.IsInitOnly || (t.Assembly != engine && !f.IsPublic && f.GetCustomAttribute<SerializeField> () == null)) {
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || (t.Assembly != engine && !f.IsPublic && f.GetCustomAttribute<SerializeField> () == null)) {
 						continue;
 					}
 					f.SetValue (to, remap (f.GetValue (from), map));
