@@ -166,7 +166,8 @@ public static class Host
 				gm.gameMode, gm.gameState, gm.GameScorer.score, gm.FastScore, gm.currentCurrency, gm.playerSpeed,
 				center == null ? 0 : center.transform.localEulerAngles.z, center == null ? 0 : center.transform.position.z);
 		}
-		s.AppendLine (" | gems " + UserDefaultsHandler.getGems () + " | best " + UserDefaultsHandler.getHighScore ());
+		s.AppendLine (" | gems " + UserDefaultsHandler.getGems () + " | best " + UserDefaultsHandler.getHighScore ()
+			+ " | ball " + UserDefaultsHandler.getSelectedPlayer () + " tube " + UserDefaultsHandler.getSelectedTube ());
 		if (gm != null) {
 			s.Append (Ahead (GameObject.FindGameObjectWithTag ("PlayerCenter")));
 		}

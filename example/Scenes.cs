@@ -258,7 +258,7 @@ public static class Scenes
 		}
 		ui.textScoreMultiLevel.transform.SetParent (ui.ProgressBarScoreMulti.transform);
 		ui.textScoreMultiLevelNext.transform.SetParent (ui.ProgressBarScoreMulti.transform);
-		foreach (GameObject hidden in new[] { ui.RewardUI, ui.btnSettingBg, ui.btnSettingContainer, ui.btnGDPR, ui.btnComingSoonChar, ui.lvlGLow, ui.levelUpNow, ui.ScreenShotImage, ui.progressBarBG }) {
+		foreach (GameObject hidden in new[] { ui.RewardUI, ui.btnSettingBg, ui.btnSettingContainer, ui.btnGDPR, ui.btnComingSoonChar, ui.lvlGLow, ui.levelUpNow, ui.ScreenShotImage, ui.progressBarBG, ui.ProgressBarScoreMulti }) {
 			hidden.SetActive (false);
 		}
 	}
