@@ -68,6 +68,19 @@ public class RunJobTests
 		Assert.Empty (Engine.Exceptions);
 	}
 
+	/// <summary>In its hold mode the rotator turns the ball one way while the finger is down and
+	/// the other way once it is lifted, at the game manager's rotation speed.</summary>
+	[Fact]
+	public void HoldingTurnsTheBallOneWayAndReleasingTheOther ()
+	{
+		TestGame.Start ();
+		TestGame.Tagged ("PlayerCenter").GetComponent<RotateDirectionChangeOnHold> ().gameType = RotateDirectionChangeOnHold.GamePlayType.ROTATE_CHAGE_ON_HOLD;
+		TestGame.Do ("invincible on", "tap", "hold", "run 29");
+		Assert.Equal (-60, Run.Signed (Run.Center.localEulerAngles.z), 0);
+		TestGame.Do ("release", "run 29");
+		Assert.Equal (0, Run.Signed (Run.Center.localEulerAngles.z), 0);
+	}
+
 	[Theory]
 	[InlineData (1, 33)]
 	[InlineData (-1, -33)]
