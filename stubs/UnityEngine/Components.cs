@@ -12,9 +12,6 @@ namespace UnityEngine
 		public HeaderAttribute (string header) { }
 	}
 
-	[AttributeUsage (AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public class Collision { }
 
 	public abstract class Collider : Behaviour
@@ -121,22 +118,15 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class TrailRenderer : Renderer
-	{
-		public bool emitting = true;
-	}
-
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying;
 		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
 	}
 
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor;
-		public static Camera main => GameObject.FindGameObjectWithTag ("MainCamera")?.GetComponent<Camera> ();
 	}
 
 	public class TextMesh : Component
@@ -150,7 +140,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool mute, loop;
+		public bool mute;
 		public float volume = 1f;
 
 		public void PlayOneShot (AudioClip clip, float volumeScale = 1f)
@@ -194,7 +184,6 @@ namespace UnityEngine.UI
 	{
 		public string text = "";
 		public Color color = Color.black;
-		public int fontSize = 14;
 	}
 
 	public class Image : Behaviour

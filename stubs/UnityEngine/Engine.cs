@@ -380,7 +380,7 @@ namespace UnityEngine
 
 		// ---- cloning ----
 
-		internal static Object clone (Object original, Transform parent)
+		internal static Object clone (Object original)
 		{
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null) {
@@ -396,12 +396,8 @@ namespace UnityEngine
 						copyFields (c, (Component)pair.Value, map);
 					}
 				}
-				if (parent != null) {
-					copy.transform.SetParent (parent, false);
-				} else {
-					copy.transform.localPosition = src.transform.position;
-					copy.transform.localRotation = src.transform.rotation;
-				}
+				copy.transform.localPosition = src.transform.position;
+				copy.transform.localRotation = src.transform.rotation;
 			} finally {
 				deferWake--;
 			}
@@ -429,7 +425,7 @@ namespace UnityEngine
 			return dst;
 		}
 
-		/// <summary>Copies what Unity serialises: public and [SerializeField] fields of the game's
+		/// <summary>Copies what Unity serialises: public fields of the game's
 		/// classes, all state of the stand-ins' own components; references into the cloned
 		/// hierarchy point at the clone.</summary>
 		static void copyFields (Component from, Component to, Dictionary<Object, Object> map)
@@ -437,7 +433,7 @@ namespace UnityEngine
 			Assembly engine = typeof (Engine).Assembly;
 			for (Type t = from.GetType (); t != null && t != typeof (Object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || (t.Assembly != engine && !f.IsPublic && f.GetCustomAttribute<SerializeField> () == null)) {
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || (t.Assembly != engine && !f.IsPublic)) {
 						continue;
 					}
 					f.SetValue (to, remap (f.GetValue (from), map));
@@ -472,8 +468,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime = 1f / 60f;
 		public static float time;
-		public static float timeScale = 1f;
-		public static int frameCount => Engine.FrameCount;
 	}
 
 	public static class Screen
@@ -484,7 +478,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Space, Escape, LeftArrow, RightArrow, UpArrow, DownArrow
+		None, LeftArrow, RightArrow
 	}
 
 	/// <summary>The host sets the mouse (a finger) before each frame; the edges are worked out per frame.</summary>
@@ -522,8 +516,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Engine.Print ("LOG: " + message); }
-		public static void LogWarning (object message) { Engine.Print ("LOG: " + message); }
-		public static void LogError (object message) { Engine.Print ("LOG: " + message); }
 	}
 
 	/// <summary>Saved values, kept for the life of the process.</summary>
@@ -532,14 +524,10 @@ namespace UnityEngine
 		static Dictionary<string, object> values = new Dictionary<string, object> ();
 		public static int GetInt (string key, int defaultValue = 0) => values.TryGetValue (key, out object v) && v is int i ? i : defaultValue;
 		public static void SetInt (string key, int value) { values[key] = value; }
-		public static float GetFloat (string key, float defaultValue = 0f) => values.TryGetValue (key, out object v) && v is float f ? f : defaultValue;
-		public static void SetFloat (string key, float value) { values[key] = value; }
 		public static string GetString (string key, string defaultValue = "") => values.TryGetValue (key, out object v) && v is string s ? s : defaultValue;
 		public static void SetString (string key, string value) { values[key] = value; }
 		public static bool HasKey (string key) => values.ContainsKey (key);
-		public static void DeleteKey (string key) { values.Remove (key); }
 		public static void DeleteAll () { values.Clear (); }
-		public static void Save () { }
 	}
 
 	/// <summary>Prefabs the host registered by path; text files shipped in Resources/; a blank
@@ -547,8 +535,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load (string path) => Load (path, typeof (Object));
-
-		public static T Load<T> (string path) where T : Object => Load (path, typeof (T)) as T;
 
 		public static Object Load (string path, Type type)
 		{
@@ -579,15 +565,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-	}
-
 	public static class SceneManager
 	{
 		/// <summary>Loads at the end of the frame, as Unity does.</summary>
 		public static void LoadScene (string sceneName) { Engine.requestScene (sceneName); }
-		public static Scene GetActiveScene () => new Scene { name = Engine.CurrentScene };
 	}
 }

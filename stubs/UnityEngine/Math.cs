@@ -22,7 +22,6 @@ namespace UnityEngine
 		public override bool Equals (object o) => o is Vector3 v && v == this;
 		public override int GetHashCode () => x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2;
 		public float magnitude => (float)Math.Sqrt (x * x + y * y + z * z);
-		public static float Distance (Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector3 Scale (Vector3 a, Vector3 b) => new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
 		public override string ToString () => string.Format (System.Globalization.CultureInfo.InvariantCulture, "({0:0.0#}, {1:0.0#}, {2:0.0#})", x, y, z);
@@ -87,8 +86,6 @@ namespace UnityEngine
 		public static Color red => new Color (1, 0, 0);
 		public static Color green => new Color (0, 1, 0);
 		public static Color blue => new Color (0, 0, 1);
-		public static Color clear => new Color (0, 0, 0, 0);
-		public static Color Lerp (Color a, Color b, float t) { t = Mathf.Clamp01 (t); return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
 		public static bool operator == (Color a, Color b) => a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
 		public static bool operator != (Color a, Color b) => !(a == b);
 		public override bool Equals (object o) => o is Color c && c == this;
@@ -105,22 +102,15 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = PI / 180f;
-		public static float Abs (float f) => Math.Abs (f);
-		public static int Abs (int f) => Math.Abs (f);
 		public static float Min (float a, float b) => Math.Min (a, b);
 		public static int Min (int a, int b) => Math.Min (a, b);
 		public static float Max (float a, float b) => Math.Max (a, b);
 		public static int Max (int a, int b) => Math.Max (a, b);
 		public static float Clamp (float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp (int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01 (float v) => Clamp (v, 0f, 1f);
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01 (t);
-		public static float Round (float f) => (float)Math.Round (f);
-		public static int RoundToInt (float f) => (int)Math.Round (f);
 		public static int FloorToInt (float f) => (int)Math.Floor (f);
 		public static float Sin (float f) => (float)Math.Sin (f);
-		public static float Cos (float f) => (float)Math.Cos (f);
 		public static float Repeat (float t, float length) { float r = t - (float)Math.Floor (t / length) * length; return r >= length - 1e-4f ? 0f : r; }
 	}
 
@@ -140,6 +130,5 @@ namespace UnityEngine
 		}
 
 		public static float Range (float min, float max) => min + (float)rng.NextDouble () * (max - min);
-		public static float value => (float)rng.NextDouble ();
 	}
 }

@@ -33,8 +33,7 @@ namespace UnityEngine
 		public override int GetHashCode () => id;
 		public override string ToString () => name;
 
-		public static T Instantiate<T> (T original) where T : Object => (T)Engine.clone (original, null);
-		public static T Instantiate<T> (T original, Transform parent) where T : Object => (T)Engine.clone (original, parent);
+		public static T Instantiate<T> (T original) where T : Object => (T)Engine.clone (original);
 		/// <summary>Active scene objects only.</summary>
 		public static T[] FindObjectsOfType<T> () where T : Object =>
 			Engine.objects.Where (o => o.activeInHierarchy && !o.isAsset).SelectMany (o => o.components.OfType<T> ()).Where (c => !c.destroyed).ToArray ();
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T> () where T : Object => FindObjectsOfType<T> ().FirstOrDefault ();
 
 		public static void Destroy (Object obj) { Engine.destroyLater (obj); }
-		public static void Destroy (Object obj, float delay) { Engine.destroyLater (obj); }
 		public static void DontDestroyOnLoad (Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -152,17 +150,9 @@ namespace UnityEngine
 			return default (T);
 		}
 
-		public bool CompareTag (string t) => tag == t;
-
 		/// <summary>Active scene objects only, the first made first.</summary>
 		public static GameObject FindGameObjectWithTag (string tag) =>
 			Engine.objects.FirstOrDefault (o => o.tag == tag && !o.destroyed && o.activeInHierarchy && !o.isAsset);
-
-		public static GameObject[] FindGameObjectsWithTag (string tag) =>
-			Engine.objects.Where (o => o.tag == tag && !o.destroyed && o.activeInHierarchy && !o.isAsset).ToArray ();
-
-		public static GameObject Find (string name) =>
-			Engine.objects.FirstOrDefault (o => o.name == name && !o.destroyed && o.activeInHierarchy && !o.isAsset);
 	}
 
 	public class Component : Object
@@ -186,7 +176,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T> (bool includeInactive = false) => owner.GetComponentInChildren<T> (includeInactive);
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) => owner.GetComponentsInChildren<T> (includeInactive);
 		public T GetComponentInParent<T> () => owner.GetComponentInParent<T> ();
-		public bool CompareTag (string t) => owner.tag == t;
 	}
 
 	public class Behaviour : Component
@@ -205,8 +194,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
 	}
 
 	public class Coroutine
@@ -228,8 +215,6 @@ namespace UnityEngine
 
 		public void Invoke (string methodName, float time) { Engine.invokes.Add (new Engine.Invocation { target = this, method = methodName, at = Time.time + time }); }
 		public void CancelInvoke () { Engine.invokes.RemoveAll (i => i.target == this); }
-		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll (i => i.target == this && i.method == methodName); }
-		public bool IsInvoking (string methodName) => Engine.invokes.Any (i => i.target == this && i.method == methodName);
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
@@ -239,9 +224,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine (Coroutine c) { Engine.coroutines.Remove (c); }
-		public void StopAllCoroutines () { Engine.coroutines.RemoveAll (c => c.owner == this); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -306,8 +288,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale (parentTransform.lossyScale, localScale);
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler (value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler (value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
+		public Vector3 localEulerAngles => localRotation.eulerAngles;
 		public void Rotate (Vector3 eulers) { localRotation = localRotation * Quaternion.Euler (eulers); }
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
 	}
