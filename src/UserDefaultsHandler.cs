@@ -64,10 +64,8 @@ public class UserDefaultsHandler {
 	/// <summary>
 	/// Counts the rounds that beat the stored best.
 	/// </summary>
-	public static void saveHighScoreBeaten () { PlayerPrefs.SetInt (highScoreBeatenKey, getHighScoreBeaten () + 1); }
-	public static int getHighScoreBeaten () { return PlayerPrefs.GetInt (highScoreBeatenKey); }
-	public static void saveRoundsPlayed () { PlayerPrefs.SetInt (roundsPlayedKey, getRoundsPlayed () + 1); }
-	public static int getRoundsPlayed () { return PlayerPrefs.GetInt (roundsPlayedKey); }
+	public static void saveHighScoreBeaten () { PlayerPrefs.SetInt (highScoreBeatenKey, PlayerPrefs.GetInt (highScoreBeatenKey) + 1); }
+	public static void saveRoundsPlayed () { PlayerPrefs.SetInt (roundsPlayedKey, PlayerPrefs.GetInt (roundsPlayedKey) + 1); }
 
 	// Gems
 	public static int getGems () { return PlayerPrefs.GetInt (gemsKey); }
@@ -78,8 +76,7 @@ public class UserDefaultsHandler {
 	/// <summary>
 	/// Adds to the total ever spent.
 	/// </summary>
-	public static void saveGemsSpend (int gems) { PlayerPrefs.SetInt (gemsSpendKey, getGemsSpend () + gems); }
-	public static int getGemsSpend () { return PlayerPrefs.GetInt (gemsSpendKey); }
+	public static void saveGemsSpend (int gems) { PlayerPrefs.SetInt (gemsSpendKey, PlayerPrefs.GetInt (gemsSpendKey) + gems); }
 
 	// Selection
 	public static int getSelectedPlayer () { return PlayerPrefs.GetInt (selectedCharKey); }
@@ -136,12 +133,10 @@ public class UserDefaultsHandler {
 	// Currency multiplier and the rounds it still lasts
 	public static int getCurrencyMulti () { return PlayerPrefs.GetInt (currencyMultiKey, 1); }
 	public static void saveCurrencyMultiplier (int val) { PlayerPrefs.SetInt (currencyMultiKey, val); }
-	public static int getCurrencyMultiRound () { return PlayerPrefs.GetInt (currencyMultiRoundKey); }
 	public static void saveCurrencyMultiplierRound (int val) { PlayerPrefs.SetInt (currencyMultiRoundKey, val); }
 
 	// Purchases
 	public static bool isUnlockAllCharacters () { return PlayerPrefs.GetInt (unlockAllCharsKey) == 1; }
-	public static void saveUnlockAllCharacters () { PlayerPrefs.SetInt (unlockAllCharsKey, 1); }
 	public static bool isPremiumAllCharUnlocked () { return PlayerPrefs.GetInt (unlockAllPremiumKey) == 1; }
 	public static void saveUnlockAllPremiumChars () { PlayerPrefs.SetInt (unlockAllPremiumKey, 1); }
 
@@ -150,6 +145,5 @@ public class UserDefaultsHandler {
 	/// <summary>
 	/// Flips the saved day/night flag (missing reads day).
 	/// </summary>
-	public static void toggleDay () { PlayerPrefs.SetInt (dayKey, isNight () ? 0 : 1); }
-	public static bool isNight () { return PlayerPrefs.GetInt (dayKey) == 1; }
+	public static void toggleDay () { PlayerPrefs.SetInt (dayKey, PlayerPrefs.GetInt (dayKey) == 1 ? 0 : 1); }
 }
