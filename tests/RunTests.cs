@@ -201,7 +201,10 @@ public class RunJobTests
 		Assert.Equal ("5", m.uiManager.textOneMoreLife.text);
 		Assert.False (m.uiManager.textGameOverScore.enabled);
 
-		Engine.RunSeconds (7);
+		Engine.Run (300);
+		Assert.False (m.uiManager.btnReplay.activeInHierarchy);
+		Engine.Run (120);
+		Assert.True (TestGame.Printed ("SOUND: GameOver"));
 		Assert.True (m.FastScore > 0);
 		Assert.Equal (m.FastScore.ToString (), m.uiManager.textGameOverScore.text);
 		Assert.Equal ("HIGH SCORE " + m.FastScore, m.uiManager.textHighScore.text);

@@ -87,24 +87,6 @@ public class SecondChanceTests
 		Assert.Equal (State.GAME_PLAY, TestGame.Manager.gameState);
 		Assert.Empty (Engine.Exceptions);
 	}
-
-	[Fact]
-	public void WithNothingPressedTheCountdownEndsTheRunWithTheGameOverScreen ()
-	{
-		ScreenPlay.Start ();
-		ScreenPlay.Die (600);
-		int score = TestGame.Manager.FastScore;
-		TestGame.Do ("run 300");
-		Assert.False (TestGame.Ui.btnReplay.activeInHierarchy);
-		TestGame.Do ("run 120");
-		UIManager ui = TestGame.Ui;
-		Assert.False (ui.btnOneMoreLifeBackground.activeInHierarchy);
-		Assert.True (ui.btnReplay.activeInHierarchy);
-		Assert.Equal ("" + score, ui.textGameOverScore.text);
-		Assert.True (TestGame.Printed ("SOUND: GameOver"));
-		Assert.Equal (score, UserDefaultsHandler.getHighScore ());
-		Assert.Empty (Engine.Exceptions);
-	}
 }
 
 public class ScoreMeterTests
