@@ -436,10 +436,11 @@ public class UIManager : MonoBehaviour
         textLvl.text = string.Empty + (level + 1);
         // This must run before isNextLevel below, which reads the currentProgressBarValue set
         // here. The bar was given the stored value on the line above, so it starts from the old
-        // progress and updateProgressBar can later show the new one.
+        // progress, and updateProgressBar shows the new one a second after the bar opens.
         setCurrentProgressBarValue();
         progressBarBG.SetActive(true);
         easyOpen(progressBarBG);
+        Invoke("updateProgressBar", 1f);
 
         levelUpNow.SetActive(false);
         if (isNextLevel())
@@ -921,14 +922,15 @@ public class UIManager : MonoBehaviour
 
     public void OnCompleteLevelBoosterVideo()
     {
-        // Setting the value one above the maximum makes the next isNextLevel call return true.
-        // Clearing isLevelAnimationDone lets a later LevelCompleted call get past its once-only
-        // guard.
+        // Setting the value one above the maximum makes the isNextLevel call in LevelCompleted
+        // return true. Clearing isLevelAnimationDone lets that call get past its once-only guard,
+        // so the level rises at once.
         currentProgressBarValue = maxProgressBar + 1;
         isLevelAnimationDone = false;
 
         UserDefaultsHandler.saveProgressBarPercentage(0);
         progressBar.GetComponent<EnergyBar> ().valueCurrent = currentProgressBarValue;
+        LevelCompleted();
     }
     /// <summary>
     /// currentProgressBarValue keeps the full sum even past the maximum, because isNextLevel reads

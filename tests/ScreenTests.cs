@@ -129,6 +129,8 @@ public class LevelBarTests
 		Assert.Equal (0, UserDefaultsHandler.getProgressBarLevel ());
 		Assert.True (TestGame.Ui.progressBarBG.activeInHierarchy);
 		Assert.Equal ("1", TestGame.Ui.textLvl.text);
+		TestGame.Do ("run 60");
+		Assert.Equal (10 + score * 2 * 3, TestGame.Ui.progressBar.GetComponent<EnergyBar> ().valueCurrent);
 		Assert.Empty (Engine.Exceptions);
 	}
 
@@ -162,6 +164,8 @@ public class LevelBarTests
 		EnergyBar bar = ui.progressBar.GetComponent<EnergyBar> ();
 		Assert.True (bar.valueCurrent >= bar.valueMax);
 		Assert.False (ui.levelUpNow.activeInHierarchy);
+		Assert.Equal (1, UserDefaultsHandler.getProgressBarLevel ());
+		Assert.True (ui.btnFortuneWheel.activeInHierarchy);
 		Assert.Empty (Engine.Exceptions);
 	}
 }
