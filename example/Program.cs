@@ -144,11 +144,19 @@ public static class Host
 			object[] values = null;
 			if (args.Length > 0) {
 				Type type = m.GetParameters ()[0].ParameterType;
-				values = new object[] { type == typeof (GameObject)
-					? GameObject.FindGameObjectWithTag (args[0]).transform.GetChild (int.Parse (args[1])).gameObject
+				GameObject grid = type == typeof (GameObject) ? GameObject.FindGameObjectWithTag (args[0]) : null;
+				if (type == typeof (GameObject) && grid == null) {
+					throw new ArgumentException ("no grid " + args[0] + " on the screen");
+				}
+				values = new object[] { grid != null
+					? grid.transform.GetChild (int.Parse (args[1])).gameObject
 					: Convert.ChangeType (args[0], type, CultureInfo.InvariantCulture) };
 			}
-			m.Invoke (script, values);
+			try {
+				m.Invoke (script, values);
+			} catch (TargetInvocationException e) {
+				Engine.Report (e.InnerException, script.GetType ().Name + "." + handler);
+			}
 			return;
 		}
 		throw new ArgumentException ("no button handler " + handler + " in this scene");

@@ -256,6 +256,11 @@ public static class Scenes
 		foreach (GameObject part in new[] { ui.progressBar, ui.levelKnob, ui.lvlIndicator, ui.lvlGLow, ui.textLvl.gameObject, ui.levelUpNow }) {
 			part.transform.SetParent (ui.progressBarBG.transform);
 		}
+		foreach (GameObject part in new[] { ui.btnSettingBg, ui.btnGDPR, ui.btnVibration, ui.btnSound, ui.btnRestore }) {
+			part.transform.SetParent (ui.btnSettingContainer.transform);
+		}
+		ui.helpFinger.transform.SetParent (ui.helpSliding.transform);
+		ui.indicatorNew.transform.SetParent (ui.btnShop.transform);
 		ui.textScoreMultiLevel.transform.SetParent (ui.ProgressBarScoreMulti.transform);
 		ui.textScoreMultiLevelNext.transform.SetParent (ui.ProgressBarScoreMulti.transform);
 		foreach (GameObject hidden in new[] { ui.RewardUI, ui.btnSettingBg, ui.btnSettingContainer, ui.btnGDPR, ui.btnComingSoonChar, ui.lvlGLow, ui.levelUpNow, ui.ScreenShotImage, ui.progressBarBG, ui.ProgressBarScoreMulti }) {

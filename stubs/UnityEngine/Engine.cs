@@ -200,11 +200,12 @@ namespace UnityEngine
 			try {
 				m.Invoke (b, m.GetParameters ().Length == 1 ? new[] { arg } : null);
 			} catch (TargetInvocationException e) {
-				report (e.InnerException, b.GetType ().Name + "." + message);
+				Report (e.InnerException, b.GetType ().Name + "." + message);
 			}
 		}
 
-		static void report (Exception e, string where)
+		/// <summary>Prints and keeps an exception a script threw, as Unity logs it and goes on.</summary>
+		public static void Report (Exception e, string where)
 		{
 			Exceptions.Add (e);
 			Print ("EXCEPTION: " + e.GetType ().Name + ": " + e.Message + " (in " + where + ")");
@@ -270,7 +271,7 @@ namespace UnityEngine
 			try {
 				more = c.routine.MoveNext ();
 			} catch (Exception e) {
-				report (e, c.owner.GetType ().Name + " coroutine");
+				Report (e, c.owner.GetType ().Name + " coroutine");
 				more = false;
 			}
 			if (!more) {
