@@ -144,13 +144,15 @@ public static class Host
 			object[] values = null;
 			if (args.Length > 0) {
 				Type type = m.GetParameters ()[0].ParameterType;
-				GameObject grid = type == typeof (GameObject) ? GameObject.FindGameObjectWithTag (args[0]) : null;
-				if (type == typeof (GameObject) && grid == null) {
-					throw new ArgumentException ("no grid " + args[0] + " on the screen");
+				if (type != typeof (GameObject)) {
+					values = new object[] { Convert.ChangeType (args[0], type, CultureInfo.InvariantCulture) };
+				} else {
+					GameObject grid = GameObject.FindGameObjectWithTag (args[0]);
+					if (grid == null) {
+						throw new ArgumentException ("no grid " + args[0] + " on the screen");
+					}
+					values = new object[] { grid.transform.GetChild (int.Parse (args[1])).gameObject };
 				}
-				values = new object[] { grid != null
-					? grid.transform.GetChild (int.Parse (args[1])).gameObject
-					: Convert.ChangeType (args[0], type, CultureInfo.InvariantCulture) };
 			}
 			try {
 				m.Invoke (script, values);
