@@ -263,7 +263,7 @@ public static class Scenes
 		ui.indicatorNew.transform.SetParent (ui.btnShop.transform);
 		ui.textScoreMultiLevel.transform.SetParent (ui.ProgressBarScoreMulti.transform);
 		ui.textScoreMultiLevelNext.transform.SetParent (ui.ProgressBarScoreMulti.transform);
-		foreach (GameObject hidden in new[] { ui.RewardUI, ui.btnSettingBg, ui.btnSettingContainer, ui.btnGDPR, ui.btnComingSoonChar, ui.lvlGLow, ui.levelUpNow, ui.ScreenShotImage, ui.progressBarBG, ui.ProgressBarScoreMulti }) {
+		foreach (GameObject hidden in new[] { ui.RewardUI, ui.btnSettingBg, ui.btnSettingContainer, ui.btnGDPR, ui.btnComingSoonChar, ui.lvlGLow, ui.levelUpNow, ui.ScreenShotImage, ui.progressBarBG, ui.ProgressBarScoreMulti, ui.playerScoreMeter.gameObject }) {
 			hidden.SetActive (false);
 		}
 	}

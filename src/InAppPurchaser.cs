@@ -36,7 +36,11 @@ public class InAppPurchaser {
 		Debug.Log ("Purchase completed: " + productId);
 		if (productId == removeAds) {
 			AdDisplayer.RemoveAds ();
-			VoodooSauce.EnablePremium ();
+			UIManager ui = UnityEngine.Object.FindObjectOfType<UIManager> ();
+			if (ui != null) {
+				ui.purchaseRemoveAds ();
+				ui.adsRemoved ();
+			}
 			return;
 		}
 		int index;

@@ -280,7 +280,7 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void RemoveAdsIsRefusedByTheUnpaidStoreAndAdsStay ()
+	public void RemoveAdsIsRefusedByTheUnpaidStoreAndAdsStayThenAPaidPurchaseRemovesAdsAndItsButton ()
 	{
 		ScreenPlay.Start ();
 		TestGame.Do ("press clickRemoveAds");
@@ -291,6 +291,14 @@ public class SettingsTests
 		Assert.True (TestGame.Ui.btnRemoveAds.activeInHierarchy);
 		ScreenPlay.EndRun (300);
 		Assert.True (TestGame.Printed ("AD: interstitial"));
+
+		TestGame.Do ("press clickReplay", "run 2");
+		Assert.True (TestGame.Ui.btnRemoveAds.activeInHierarchy);
+		AppStore.setPaysForTest (true);
+		TestGame.Do ("press clickRemoveAds");
+		Assert.True (AdDisplayer.IsAdRemoved ());
+		Assert.True (VoodooSauce.IsPremium);
+		Assert.False (TestGame.Ui.btnRemoveAds.activeInHierarchy);
 	}
 }
 
