@@ -170,8 +170,8 @@ public static class Host
 		StringBuilder s = new StringBuilder ();
 		s.Append ("== " + Engine.CurrentScene);
 		GameManagerBuildBox gm = UnityEngine.Object.FindObjectOfType<GameManagerBuildBox> ();
+		GameObject center = GameObject.FindGameObjectWithTag ("PlayerCenter");
 		if (gm != null) {
-			GameObject center = GameObject.FindGameObjectWithTag ("PlayerCenter");
 			s.AppendFormat (CultureInfo.InvariantCulture, " | {0} {1} | score {2} fast {3} | currency {4} | speed {5:0.##} | ball angle {6:0} | z {7:0}",
 				gm.gameMode, gm.gameState, gm.GameScorer.score, gm.FastScore, gm.currentCurrency, gm.playerSpeed,
 				center == null ? 0 : center.transform.localEulerAngles.z, center == null ? 0 : center.transform.position.z);
@@ -179,7 +179,7 @@ public static class Host
 		s.AppendLine (" | gems " + UserDefaultsHandler.getGems () + " | best " + UserDefaultsHandler.getHighScore ()
 			+ " | ball " + UserDefaultsHandler.getSelectedPlayer () + " tube " + UserDefaultsHandler.getSelectedTube ());
 		if (gm != null) {
-			s.Append (Ahead (GameObject.FindGameObjectWithTag ("PlayerCenter")));
+			s.Append (Ahead (center));
 		}
 		MonoBehaviour screen = (MonoBehaviour)UnityEngine.Object.FindObjectOfType<UIManager> () ?? UnityEngine.Object.FindObjectOfType<PellalioGridShopManager> ();
 		if (screen != null) {
