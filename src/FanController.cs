@@ -21,6 +21,8 @@ public class FanController : MonoBehaviour {
     public float coinScale = 0.3f;
     public float fanScale = 0.5f;
 
+    bool isFanIn;
+
 
     // Use this for initialization
     void Start () {
@@ -77,6 +79,7 @@ public class FanController : MonoBehaviour {
                 // The slide in takes 0.4 seconds, and the spin starts only after that delay so it
                 // does not begin mid-slide.
                 iTween.MoveBy(fan, iTween.Hash("x", 10, "time", 0.4f));
+                isFanIn = true;
 
                 Invoke("startMove", 0.4f);
 
@@ -94,10 +97,11 @@ public class FanController : MonoBehaviour {
         {
 
 
-            if (collision1.gameObject.tag == "PlayerCenter")
+            if (collision1.gameObject.tag == "PlayerCenter" && isFanIn)
             {
                 // The spin stops first, then the fan slides back by the same 10 units over 2
                 // seconds, leaving it where it started.
+                isFanIn = false;
                 stopMove();
 
                 iTween.MoveBy(fan, iTween.Hash("x", -10, "time", 2));

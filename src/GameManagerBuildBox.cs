@@ -284,6 +284,8 @@ public class GameManagerBuildBox : MonoBehaviour {
 
 	void Start () {
 		UserDefaultsHandler.addGems (0);
+		currencyMultiplier= UserDefaultsHandler.getCurrencyMulti ();
+		currencyMultiplierRound= UserDefaultsHandler.getCurrencyMultiRound ();
 		// gamePlayNum is 0 here, so the first stage is used.
 		currentGamePlay= gamePlays[gamePlayNum];
 		// Unity's int Random.Range excludes the max, so the count lies in [min, max - 1].
@@ -631,10 +633,16 @@ public class GameManagerBuildBox : MonoBehaviour {
 				squentialPhaseCount= 0;
 			}
 
+			// A Squential stage walks fixedObstacleValues in order, one kind a phase, for score phases.
+			if (sequentialIndex >= currentGamePlay.score) {
+				updateGamePlay ();
+			}
+
 			if(sequentialIndex < 0)
 			{
 				sequentialIndex= 0;
 			}
+			obstacleNum = fixedObstacleValues [sequentialIndex % fixedObstacleValues.Count];
 		}
 
 		if (currentGamePlay.gamePlayType == GamePlayType.Random) {

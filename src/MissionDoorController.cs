@@ -69,7 +69,7 @@ public class MissionDoorController : MissionGenericController {
     /// the new category's distance.
     /// </summary>
     public override void setCategory(MissionCategories cat, MissionDifficulty difficulty1, GameManagerBuildBox.ObstaclesState movingState1, MissionDirection directionMoving1) {
-        base.setCategory(cat, difficulty, movingState, directionMoving1);
+        base.setCategory(cat, difficulty1, movingState1, directionMoving1);
         category = cat;
         movingState = movingState1;
         difficulty = difficulty1;

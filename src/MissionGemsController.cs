@@ -81,7 +81,7 @@ public class MissionGemsController : MissionGenericController {
     /// category is set.
     /// </summary>
     public override void setCategory(MissionCategories cat, MissionDifficulty difficulty1, GameManagerBuildBox.ObstaclesState movingState1, MissionDirection directionMoving1) {
-        base.setCategory(cat, difficulty, movingState, directionMoving1);
+        base.setCategory(cat, difficulty1, movingState1, directionMoving1);
         category = cat;
         movingState = movingState1;
         difficulty = difficulty1;

@@ -138,7 +138,7 @@ public class MissionGenericController : MonoBehaviour
 		if (transform.childCount < numberObstacles)
 		{
 			GameObject fanObjClone = transform.GetChild(0).gameObject;
-			for (int i = 1; i < numberObstacles; i++)
+			for (int i = transform.childCount; i < numberObstacles; i++)
 			{
 				GameObject fanObjNew  = (GameObject) Instantiate(fanObjClone);
 				fanObjNew.transform.parent = fanObjClone.transform.parent;

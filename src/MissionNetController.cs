@@ -88,10 +88,7 @@ public class MissionNetController : MissionGenericController {
 	public override void setCategory(MissionGenericController.MissionCategories cat, MissionDifficulty difficulty1, 
 		GameManagerBuildBox.ObstaclesState movingState1, MissionGenericController.MissionDirection directionMoving1)
 	{
-		// The base class receives this object's current difficulty and moving state, not the new
-		// ones. That does not matter here, because base.setCategory only uses cat to hide and
-		// arrange children.
-		base.setCategory(cat, difficulty, movingState, directionMoving1);
+		base.setCategory(cat, difficulty1, movingState1, directionMoving1);
 		category = cat;
 		movingState = movingState1;
 		difficulty = difficulty1;

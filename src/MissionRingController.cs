@@ -64,9 +64,7 @@ public class MissionRingController : MissionGenericController {
 	public override void setCategory(MissionGenericController.MissionCategories cat, MissionDifficulty difficulty1, 
 		GameManagerBuildBox.ObstaclesState movingState1, MissionGenericController.MissionDirection directionMoving1)
 	{
-		// As in the Net variant, base.setCategory only uses cat, so the stale values passed in are
-		// ignored.
-		base.setCategory(cat, difficulty, movingState, directionMoving1);
+		base.setCategory(cat, difficulty1, movingState1, directionMoving1);
 
 		category = cat;
 		movingState = movingState1;

@@ -109,9 +109,9 @@ public class RotateDirectionChangeOnHold : MonoBehaviour
             case GamePlayType.ROTATE_CHAGE_ON_TAP:
                 if (Input.GetMouseButtonDown(0))
                 {
-                    // Tap mode flips between 1 and -1; the animation angle flips too, so the
-                    // visual spin matches.
-                    direction = direction  * -1;
+                    // Tap mode flips between 1 and -1 (the first tap from rest gives -1); the
+                    // animation angle flips too, so the visual spin matches.
+                    direction = direction < 0 ? 1 : -1;
                     soundStep = 1;
                     //on Tap Change Direction
                     SoundManager.Instance.PlaySound(SoundManager.Instance.soundPlayerOnDirectionChange, true, 1.0f);
@@ -192,7 +192,7 @@ public class RotateDirectionChangeOnHold : MonoBehaviour
                 {
                     isJumping = true;
 
-                    direction = direction * -1;
+                    direction = direction < 0 ? 1 : -1;
                     soundStep = 1;
                     // The jump flag clears after 0.5 seconds.
                     Invoke("PlayerOnWall", 0.5f);

@@ -136,7 +136,8 @@ public class UIManager : MonoBehaviour
 	private bool isRewardedVideoWatched;
     public enum VideoAdType{
         VIDEO_ONE_MORE_LIFE,
-        VIDEO_METER_COMPLETE
+        VIDEO_METER_COMPLETE,
+        VIDEO_OTHER
     }
     private int logoClicked;
     private VideoAdType videoType;
@@ -569,7 +570,7 @@ public class UIManager : MonoBehaviour
     public void hideGamePlayUI(){
         hideTestButtons();
 
-        textScoreMulti.enabled = true;
+        textScoreMulti.enabled = false;
         imgHelp.SetActive(false);
 
         imgCurrency.SetActive(false);
@@ -741,9 +742,10 @@ public class UIManager : MonoBehaviour
     public void clickVideoAds()
     {
         btnVideoAds.SetActive(false);
-        // This handler is added on top of the OnEnable one, so both run when the ad completes. It
-        // removes itself, so it runs once per click.
+        // This handler is added on top of the OnEnable one, so both run when the ad completes;
+        // VIDEO_OTHER makes the OnEnable one do nothing. It removes itself, so it runs once per click.
         AdDisplayer.CompleteRewardedAdToEarnCoins += OnCompleteRewardedAdToEarnCoins;
+        videoType = VideoAdType.VIDEO_OTHER;
         AdDisplayer.Instance.ShowRewardedAdToEarnCoins();
 
     }
@@ -773,6 +775,7 @@ public class UIManager : MonoBehaviour
         // This handler removes itself on completion. Hiding the button first keeps a second tap
         // from adding it twice.
         AdDisplayer.CompleteRewardedAdToEarnCoins += OnCompleteCurrencyMultiVideo;
+        videoType = VideoAdType.VIDEO_OTHER;
         AdDisplayer.Instance.ShowRewardedAdToEarnCoins();
     }
     public void clickLevelBooster()

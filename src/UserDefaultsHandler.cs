@@ -133,6 +133,7 @@ public class UserDefaultsHandler {
 	// Currency multiplier and the rounds it still lasts
 	public static int getCurrencyMulti () { return PlayerPrefs.GetInt (currencyMultiKey, 1); }
 	public static void saveCurrencyMultiplier (int val) { PlayerPrefs.SetInt (currencyMultiKey, val); }
+	public static int getCurrencyMultiRound () { return PlayerPrefs.GetInt (currencyMultiRoundKey); }
 	public static void saveCurrencyMultiplierRound (int val) { PlayerPrefs.SetInt (currencyMultiRoundKey, val); }
 
 	// Purchases
