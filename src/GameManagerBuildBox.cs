@@ -633,16 +633,16 @@ public class GameManagerBuildBox : MonoBehaviour {
 				squentialPhaseCount= 0;
 			}
 
-			// A Squential stage walks fixedObstacleValues in order, one kind a phase, for score phases.
-			if (sequentialIndex >= currentGamePlay.score) {
-				updateGamePlay ();
-			}
-
 			if(sequentialIndex < 0)
 			{
 				sequentialIndex= 0;
 			}
+			// A Squential stage walks fixedObstacleValues in order, one kind a phase; as in Random
+			// stages, the kind reached at the stage's score starts the next stage.
 			obstacleNum = fixedObstacleValues [sequentialIndex % fixedObstacleValues.Count];
+			if (sequentialIndex >= currentGamePlay.score) {
+				updateGamePlay ();
+			}
 		}
 
 		if (currentGamePlay.gamePlayType == GamePlayType.Random) {

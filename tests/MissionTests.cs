@@ -147,6 +147,19 @@ public class MissionRuleTests
 			.Select (t => (int)System.Math.Round (t.localEulerAngles.z) % 360).ToArray ());
 	}
 
+	[Fact]
+	public void ASecondBuiltArmIsKeptAndOnlyTheMissingArmsAreCloned ()
+	{
+		TestGame.Start ();
+		MissionGenericController c = Build (typeof (MissionStripsController), 5, (root, part) => {
+			GameObject arm = new GameObject ("Arm2");
+			arm.transform.SetParent (root.transform, false);
+			new GameObject ("Part").transform.SetParent (arm.transform, false);
+		});
+		Assert.Equal (5, c.transform.childCount);
+		Assert.Equal (new[] { 0, 72, 144, 216, 288 }, c.transform.Cast<Transform> ().Select (t => (int)System.Math.Round (t.localEulerAngles.z) % 360).ToArray ());
+	}
+
 	[Theory]
 	[InlineData (typeof (MissionFanController), Category.SMALL_2, Difficulty.MEDIUM, 150, 50, 0.5f)]
 	[InlineData (typeof (MissionFanController), Category.BIG_1, Difficulty.HIGH, 200, 40, 0.2f)]

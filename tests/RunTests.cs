@@ -81,6 +81,20 @@ public class RunJobTests
 		Assert.Equal (0, Run.Signed (Run.Center.localEulerAngles.z), 0);
 	}
 
+	/// <summary>In its tap mode the ball rests until the first tap turns it, and each tap turns
+	/// it back.</summary>
+	[Fact]
+	public void InTapModeATapTurnsTheBallFromRestAndTheNextTurnsItBack ()
+	{
+		TestGame.Start ();
+		TestGame.Tagged ("PlayerCenter").GetComponent<RotateDirectionChangeOnHold> ().gameType = RotateDirectionChangeOnHold.GamePlayType.ROTATE_CHAGE_ON_TAP;
+		TestGame.Do ("invincible on", "tap", "run 28");
+		Assert.Equal (-60, Run.Signed (Run.Center.localEulerAngles.z), 0);
+		TestGame.Do ("tap", "run 28");
+		Assert.Equal (0, Run.Signed (Run.Center.localEulerAngles.z), 0);
+		Assert.True (TestGame.Printed ("SOUND: PlayerOnDirectionChange"));
+	}
+
 	[Theory]
 	[InlineData (1, 33)]
 	[InlineData (-1, -33)]
@@ -181,6 +195,16 @@ public class RunJobTests
 		Assert.Equal (0, fan.fan.transform.localPosition.x, 2);
 		Assert.False (fan.GetComponent<AnimationScript> ().isAnimated);
 		Assert.False (laser.laser.activeSelf);
+
+		// At score 0 the fan does not slide in, so passing it leaves it where it is.
+		TestGame.Manager.GameScorer.score = 0;
+		root.transform.position = new Vector3 (0, 0, TestGame.Tagged ("PlayerFront").transform.position.z);
+		Engine.Run (40);
+		root.transform.position = new Vector3 (0, 0, Run.Z);
+		Engine.Step ();
+		root.transform.position = new Vector3 (0, 0, Run.Z - 10);
+		Engine.Run (130);
+		Assert.Equal (0, fan.fan.transform.localPosition.x, 2);
 		Assert.Empty (Engine.Exceptions);
 	}
 
@@ -439,6 +463,23 @@ public class RunRuleTests
 			}
 		}
 		Assert.Equal (new[] { "4 Move_Yoyo", "3 Move_Yoyo", "4 Move_Continous", "3 Move_Continous", "3 Move_Continous", "4 Move_OneTime" }, phases);
+	}
+
+	[Fact]
+	public void ASequentialStageWalksTheListOneKindAPhaseThenTheNextStageStarts ()
+	{
+		TestGame.Start ();
+		GameManagerBuildBox m = TestGame.Manager;
+		m.gamePlays = new List<GameManagerBuildBox.GamePlay> { m.gamePlays[0],
+			new GameManagerBuildBox.GamePlay { score = 2, gamePlayType = GameManagerBuildBox.GamePlayType.Squential, movingState = State.Move_Yoyo, obstaclePhaseCountMin = 2, obstaclePhaseCountMax = 3 },
+			new GameManagerBuildBox.GamePlay { score = 9, gamePlayType = GameManagerBuildBox.GamePlayType.Random, movingState = State.Move_OneTime, obstaclePhaseCountMin = 2, obstaclePhaseCountMax = 3 } };
+		m.fixedObstacleValues = new List<Obstacles> { Obstacles.CShape, Obstacles.Cube_Flower, Obstacles.Spike_Front_3 };
+		List<string> calls = new List<string> ();
+		for (int i = 0; i < 40; i++) {
+			calls.Add (m.getObstacleMovingState () + " " + (Obstacles)m.getObstacleNumber ());
+		}
+		string walked = string.Join (", ", calls.SkipWhile (c => !c.StartsWith ("Move_Yoyo")).Take (6));
+		Assert.Equal ("Move_Yoyo CShape, Move_Yoyo CShape, Move_Yoyo Cube_Flower, Move_Yoyo Cube_Flower, Move_Yoyo Spike_Front_3, Move_OneTime Spike_Front_3", walked);
 	}
 
 	[Theory]

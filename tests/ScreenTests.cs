@@ -202,6 +202,25 @@ public class GameOverRewardTests
 		int coins = AdDisplayer.Instance.rewardedCoins;
 		Assert.Equal ("" + (gems + coins), TestGame.Ui.textTotalCurrency.text);
 		Assert.Equal (gems + coins, UserDefaultsHandler.getGems ());
+		Assert.False (TestGame.Ui.btnTapToStart.activeInHierarchy);
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	/// <summary>The multiplier video doubles each coin for the next rounds, one round spent a game
+	/// over, and starts no second chance.</summary>
+	[Fact]
+	public void TheMultiplierVideoDoublesCoinsForItsRoundsAndStartsNoSecondChance ()
+	{
+		ScreenPlay.Start ();
+		ScreenPlay.EndRun (300);
+		TestGame.Do ("press clickCurrencyMultiVideo", "run 70");
+		Assert.False (TestGame.Ui.btnTapToStart.activeInHierarchy);
+		TestGame.Do ("press clickReplay", "run 2");
+		TestGame.Manager.incrementCurrency ();
+		Assert.Equal (2, TestGame.Manager.currentCurrency);
+		ScreenPlay.EndRun (300);
+		Assert.Equal (2, UserDefaultsHandler.getCurrencyMulti ());
+		Assert.Equal (2, UserDefaultsHandler.getCurrencyMultiRound ());
 		Assert.Empty (Engine.Exceptions);
 	}
 
