@@ -271,6 +271,10 @@ public class UIManager : MonoBehaviour
         }
     }
     public void OnCloseVideoAdUI(){
+        // An ad closed early never raised the completion event, so the per-click handlers of the
+        // coins and multiplier videos are taken off here, or the next ad would run them.
+        AdDisplayer.CompleteRewardedAdToEarnCoins -= OnCompleteRewardedAdToEarnCoins;
+        AdDisplayer.CompleteRewardedAdToEarnCoins -= OnCompleteCurrencyMultiVideo;
         switch (videoType)
         {
             case VideoAdType.VIDEO_ONE_MORE_LIFE:
