@@ -129,11 +129,14 @@ public class MissionGemsController : MissionGenericController {
     }
 
     /// <summary>
-    /// Any positive count means a gem was left behind. A count of 0 or below passes.
+    /// Any positive count means a gem was left behind. A count of 0 or below passes, and the
+    /// obstacle counts as passed.
     /// </summary>
     public void checkAllGemsTaken() {
         if (totalGemsActiveCount > 0) {
             gameOver();
+        } else {
+            base.playerExitedFromObstacle();
         }
     }
 
@@ -145,6 +148,8 @@ public class MissionGemsController : MissionGenericController {
     public override void playerExitedFromObstacle() {
         if (!(category == MissionCategories.BIG_1 || category == MissionCategories.BIG_2)) {
             Invoke("checkAllGemsTaken", 0.2f);
+        } else {
+            base.playerExitedFromObstacle();
         }
     }
 

@@ -213,9 +213,10 @@ public class MissionRuleTests
 	/// <summary>A gem ring just ahead of the ball, its gem on the ball's path or across the tube.</summary>
 	[Theory]
 	[InlineData (Category.BIG_1, true, true)]
+	[InlineData (Category.BIG_1, false, false)]
 	[InlineData (Category.SMALL_1, false, true)]
 	[InlineData (Category.SMALL_1, true, false)]
-	public void BigGemsKillOnPickupSmallGemsKillWhenOneIsLeft (Category category, bool gemOnPath, bool dies)
+	public void BigGemsKillOnPickupSmallGemsKillWhenOneIsLeftAndAPassedRingCounts (Category category, bool gemOnPath, bool dies)
 	{
 		TestGame.Start ();
 		TestGame.Do ("mission 0 1 EASY", "run 2", "tap");
@@ -231,8 +232,10 @@ public class MissionRuleTests
 		});
 		gems.setCategory (category, Difficulty.EASY, GameManagerBuildBox.ObstaclesState.Stationary, MissionGenericController.MissionDirection.ClockWise);
 		FirstShownPart (gems).transform.localScale = Vector3.one;
+		int crossed = PellalioGameState.Instance.getCurrentMisssion ().obstacleCrossedNum;
 		Engine.Run (45);
 		Assert.Equal (dies ? State.GAME_OVER : State.GAME_PLAY, TestGame.Manager.gameState);
+		Assert.Equal (dies ? crossed : crossed + 1, PellalioGameState.Instance.getCurrentMisssion ().obstacleCrossedNum);
 		Assert.Equal (dies, TestGame.Printed ("SOUND: PlayerDeath"));
 		Assert.Empty (Engine.Exceptions);
 	}
