@@ -17,9 +17,9 @@ public class CShapeController : MonoBehaviour {
 		gameScorerScript= GameObject.FindGameObjectWithTag ("GameScorer").GetComponent<GameScorer> ();
 	}
 
-	void OnTriggerEnter(Collider collision1)
+	void OnTriggerEnter(Collider other)
 	{
-		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && gameScorerScript.score > 0 && collision1.gameObject.tag == "PlayerFront") {
+		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && gameScorerScript.score > 0 && other.gameObject.tag == "PlayerFront") {
 			// Shown first: inactive children would be skipped by GetComponentsInChildren.
 			cShapeMesh.SetActive (true);
 			cShapeMesh.transform.localRotation= Quaternion.Euler (0f, 0f, gameManagerScript.getObstacleAngle (obstacleIndex));
@@ -33,9 +33,9 @@ public class CShapeController : MonoBehaviour {
 		}
 	}
 
-	void OnTriggerExit(Collider collision1)
+	void OnTriggerExit(Collider other)
 	{
-		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && collision1.gameObject.tag == "PlayerCenter") {
+		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && other.gameObject.tag == "PlayerCenter") {
 			bool wasShown= cShapeMesh.activeSelf;
 			cShapeMesh.SetActive (false);
 			SoundManager.Instance.PlaySound (SoundManager.Instance.soundTick, true, 1f);

@@ -297,7 +297,7 @@ public class CubeFlowerController : MonoBehaviour {
 
 
 
-	void OnTriggerEnter(Collider collision1)
+	void OnTriggerEnter(Collider other)
 	{
 
 		// gameManagerScript is set in Start, so a trigger firing before Start would throw here.
@@ -306,7 +306,7 @@ public class CubeFlowerController : MonoBehaviour {
 
 
 			// Score must be above zero, so the obstacle does not open on the first pass.
-			if (gameScorerScript.score > 0 && collision1.gameObject.tag == "PlayerFront")
+			if (gameScorerScript.score > 0 && other.gameObject.tag == "PlayerFront")
 			{
 
 
@@ -359,14 +359,14 @@ public class CubeFlowerController : MonoBehaviour {
 
 	}
 
-	void OnTriggerExit(Collider collision1)
+	void OnTriggerExit(Collider other)
 	{
 
 		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER )
 		{
 
 
-			if (collision1.gameObject.tag == "PlayerCenter")
+			if (other.gameObject.tag == "PlayerCenter")
 			{
 
 

@@ -17,8 +17,8 @@ public class CurrencyCollectedCount : MonoBehaviour {
 	/// Tells the parent MissionGemsController when the player touches this trigger; it must have
 	/// one as a parent.
 	/// </summary>
-	void OnTriggerEnter(Collider collision1) {
-		if (collision1.gameObject.tag == "Player") {
+	void OnTriggerEnter(Collider other) {
+		if (other.gameObject.tag == "Player") {
 			base.GetComponentInParent<MissionGemsController> ().currencyCollected ();
 		}
 	}

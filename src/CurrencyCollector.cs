@@ -13,9 +13,9 @@ public class CurrencyCollector : MonoBehaviour {
 		
 	}
 
-	void OnTriggerEnter(Collider collision1) {
+	void OnTriggerEnter(Collider other) {
 
-		if (collision1.gameObject.tag == "Player") {
+		if (other.gameObject.tag == "Player") {
 
 			// Scene lookups on every pickup; the tagged objects must exist or this throws.
 			GameObject gameManager = GameObject.FindGameObjectWithTag ("GameManager");
@@ -24,8 +24,8 @@ public class CurrencyCollector : MonoBehaviour {
 			GameObject particlePoolManager = GameObject.FindGameObjectWithTag ("ParticlePoolManager");
 			GameObject currencyParticle = particlePoolManager.GetComponent<ParticlePoolManager> ().getObstacle (0);
 
-			currencyParticle.transform.position = collision1.gameObject.transform.position;
-			currencyParticle.transform.rotation = collision1.gameObject.transform.rotation;
+			currencyParticle.transform.position = other.gameObject.transform.position;
+			currencyParticle.transform.rotation = other.gameObject.transform.rotation;
 
 			// Hides the parent object rather than this one, so the whole pickup disappears.
 			base.gameObject.transform.parent.gameObject.SetActive (false);

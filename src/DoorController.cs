@@ -159,7 +159,7 @@ public class DoorController : MonoBehaviour {
 
 	}
 
-	void OnTriggerEnter(Collider collision1)
+	void OnTriggerEnter(Collider other)
 	{
 
 		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER )
@@ -167,7 +167,7 @@ public class DoorController : MonoBehaviour {
 
 
 			// Score must be above zero, so the obstacle does not open on the first pass.
-			if (gameScorerScript.score > 0 && collision1.gameObject.tag == "PlayerFront")
+			if (gameScorerScript.score > 0 && other.gameObject.tag == "PlayerFront")
 			{
 				for (var i = 0; i < doors.Count; i++) {
 					GameObject door = doors [i];
@@ -198,7 +198,7 @@ public class DoorController : MonoBehaviour {
 
 	}
 
-	void OnTriggerExit(Collider collision1)
+	void OnTriggerExit(Collider other)
 	{
 
 		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER )
@@ -207,7 +207,7 @@ public class DoorController : MonoBehaviour {
 
 			// The exit uses the PlayerCenter tag while the entry uses PlayerFront, so both shapes
 			// need to hit the trigger.
-			if (collision1.gameObject.tag == "PlayerCenter")
+			if (other.gameObject.tag == "PlayerCenter")
 			{
 
 

@@ -22,7 +22,7 @@ public class Enemy : MonoBehaviour {
 		setGameManager ();
 	}
 
-	void OnTriggerEnter(Collider collision1) {
+	void OnTriggerEnter(Collider other) {
 
 		if (gameManagerScript == null) {
 			return;
@@ -32,7 +32,7 @@ public class Enemy : MonoBehaviour {
 		// over.
 		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER) {
 
-			if (collision1.gameObject.tag == "Player") {
+			if (other.gameObject.tag == "Player") {
 
 				GameObject gameManager = GameObject.FindGameObjectWithTag ("GameManager");
 				GameManagerBuildBox gameManagerScript = gameManager.GetComponent<GameManagerBuildBox> ();
@@ -43,22 +43,22 @@ public class Enemy : MonoBehaviour {
 
 					gameManagerScript.gameOver ();
 
-					gameManagerScript.playerDeath.transform.position = collision1.gameObject.transform.position;
-					gameManagerScript.playerDeath.transform.rotation = collision1.gameObject.transform.rotation;
+					gameManagerScript.playerDeath.transform.position = other.gameObject.transform.position;
+					gameManagerScript.playerDeath.transform.rotation = other.gameObject.transform.rotation;
 
 					int char_id = UserDefaultsHandler.getSelectedPlayer ();
 
 					// Selected player ids from 2000 up play a death animation; lower ids are just
 					// hidden.
 					if (char_id >= 2000) {
-						collision1.gameObject.GetComponent<ModelPrefabs> ().deathAnimateChar ();
+						other.gameObject.GetComponent<ModelPrefabs> ().deathAnimateChar ();
 					} else {
-						collision1.gameObject.SetActive (false);
+						other.gameObject.SetActive (false);
 					}
 
 					// The death burst copies the player's particle material so it matches the
 					// player's look.
-					Material contactMaterial = collision1.gameObject.GetComponentInChildren<ParticleSystem>(true).GetComponent<Renderer> ().material;
+					Material contactMaterial = other.gameObject.GetComponentInChildren<ParticleSystem>(true).GetComponent<Renderer> ().material;
 
 					gameManagerScript.playerDeath.GetComponent<ParticleSystem> ().GetComponent<Renderer> ().material = contactMaterial;
 
@@ -78,7 +78,7 @@ public class Enemy : MonoBehaviour {
 		}
 	}
 
-	void OnCollisionEnter(Collision collision1) {
+	void OnCollisionEnter(Collision collision) {
 
 
 	}

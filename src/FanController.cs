@@ -67,14 +67,14 @@ public class FanController : MonoBehaviour {
 
     }
 
-    void OnTriggerEnter(Collider collision1)
+    void OnTriggerEnter(Collider other)
     {
 
         if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER)
         {
 
 
-            if (gameScorerScript.score > 0 && collision1.gameObject.tag == "PlayerFront")
+            if (gameScorerScript.score > 0 && other.gameObject.tag == "PlayerFront")
             {
                 // The slide in takes 0.4 seconds, and the spin starts only after that delay so it
                 // does not begin mid-slide.
@@ -90,14 +90,14 @@ public class FanController : MonoBehaviour {
     }
 
 
-    void OnTriggerExit(Collider collision1)
+    void OnTriggerExit(Collider other)
     {
 
         if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER)
         {
 
 
-            if (collision1.gameObject.tag == "PlayerCenter" && isFanIn)
+            if (other.gameObject.tag == "PlayerCenter" && isFanIn)
             {
                 // The spin stops first, then the fan slides back by the same 10 units over 2
                 // seconds, leaving it where it started.

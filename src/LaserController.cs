@@ -69,7 +69,7 @@ public class LaserController : MonoBehaviour {
 
     }
 
-    void OnTriggerEnter(Collider collision1)
+    void OnTriggerEnter(Collider other)
     {
 
         if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER)
@@ -78,7 +78,7 @@ public class LaserController : MonoBehaviour {
 
             // Entry needs PlayerFront and exit needs PlayerCenter, so the beam turns off only once
             // the player's center leaves.
-            if (gameScorerScript.score > 0 && collision1.gameObject.tag == "PlayerFront")
+            if (gameScorerScript.score > 0 && other.gameObject.tag == "PlayerFront")
             {
 
                 laser.SetActive(true);
@@ -90,14 +90,14 @@ public class LaserController : MonoBehaviour {
     }
 
 
-    void OnTriggerExit(Collider collision1)
+    void OnTriggerExit(Collider other)
     {
 
         if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER)
         {
 
 
-            if (collision1.gameObject.tag == "PlayerCenter")
+            if (other.gameObject.tag == "PlayerCenter")
             {
                 laser.SetActive(false);
 

@@ -310,11 +310,11 @@ public class MissionGenericController : MonoBehaviour
 		gameManagerScript.gameOver();
 	}
 
-	void OnTriggerEnter(Collider collision1)
+	void OnTriggerEnter(Collider other)
 	{
 		// Only reacts after scoring has begun and to the player's front collider, so the obstacles
 		// animate in ahead of the player.
-		if ((gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER) && 	gameManagerScript.Score > 0	&& 	collision1.gameObject.tag == "PlayerFront")
+		if ((gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER) && 	gameManagerScript.Score > 0	&& 	other.gameObject.tag == "PlayerFront")
 		{
 			Color col = gameManagerScript.getObstacleColor();
 			Color col2 = gameManagerScript.getObstacleColor2();
@@ -335,10 +335,10 @@ public class MissionGenericController : MonoBehaviour
 		}
 	}
 
-	void OnTriggerExit(Collider collision1)
+	void OnTriggerExit(Collider other)
 	{
 		if ((gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER) && 
-			collision1.gameObject.tag == "PlayerCenter")
+			other.gameObject.tag == "PlayerCenter")
 		{
 			SoundManager.Instance.PlaySound(SoundManager.Instance.soundTick, true, 1.0f);
 			// Stops continuous spinning when the player's centre leaves.

@@ -56,13 +56,13 @@ public class ObstacleBuildBox : MonoBehaviour {
 		obstacle= null;
 	}
 
-	void OnTriggerEnter(Collider collide)
+	void OnTriggerEnter(Collider other)
 	{
-		if (collide.gameObject.tag == "GarbageCollector") {
+		if (other.gameObject.tag == "GarbageCollector") {
 			obstaclesController.resetObstacleInLast (gameObject);
 			setObstacle ();
 		} else if (obstacleIndex == GameManagerBuildBox.Obstacles.M_FINISH && gameManagerScript.gameState == GameManagerBuildBox.GameState.GAME_PLAY
-			&& (collide.gameObject.tag == "Player" || collide.gameObject.tag == "PlayerFront")) {
+			&& (other.gameObject.tag == "Player" || other.gameObject.tag == "PlayerFront")) {
 			gameManagerScript.gameState= GameManagerBuildBox.GameState.GAME_MISSION_COMPLETED;
 			gameManagerScript.missionComplete ();
 			gameManagerScript.CompleteGameOver (1);

@@ -631,10 +631,10 @@ public class SpikesController : MonoBehaviour
 		}
 	}
 
-	private void OnTriggerEnter(Collider collision1)
+	private void OnTriggerEnter(Collider other)
 	{
 		// Nothing grows while the score is still zero.
-		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && gameScorerScript.score > 0 && collision1.gameObject.tag == "PlayerFront")
+		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && gameScorerScript.score > 0 && other.gameObject.tag == "PlayerFront")
 		{
 			Color obstacleColor = gameManagerScript.getObstacleColor();
 			checkMovingState();
@@ -662,9 +662,9 @@ public class SpikesController : MonoBehaviour
 		}
 	}
 
-	private void OnTriggerExit(Collider collision1)
+	private void OnTriggerExit(Collider other)
 	{
-		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && collision1.gameObject.tag == "PlayerCenter")
+		if (gameManagerScript.gameState != GameManagerBuildBox.GameState.GAME_OVER && other.gameObject.tag == "PlayerCenter")
 		{
 			GetComponent<AnimationScript>().isAnimated = false;
 			SoundManager.Instance.PlaySound(SoundManager.Instance.soundTick, true, 1f);

@@ -14,8 +14,8 @@ public class VortexTube : MonoBehaviour {
 	void Update () {
 		
 	}
-	void OnTriggerEnter(Collider collide){
-		if (collide.gameObject.tag == "GarbageCollector") {
+	void OnTriggerEnter(Collider other){
+		if (other.gameObject.tag == "GarbageCollector") {
 			// Hands over the parent, the whole segment, not this trigger child object.
 			tubeController.resetObstacleInLast (gameObject.transform.parent.gameObject);
 		}
