@@ -55,10 +55,8 @@ public class SpikesController : MonoBehaviour
 
 	private void Start()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("GameManager");
-		gameManagerScript = gameObject.GetComponent<GameManagerBuildBox>();
-		GameObject gameObject2 = GameObject.FindGameObjectWithTag("GameScorer");
-		gameScorerScript = gameObject2.GetComponent<GameScorer>();
+		gameManagerScript = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManagerBuildBox>();
+		gameScorerScript = GameObject.FindGameObjectWithTag("GameScorer").GetComponent<GameScorer>();
 		setPoolManager();
 	}
 
@@ -81,8 +79,7 @@ public class SpikesController : MonoBehaviour
 	{
 		if (poolManagerScript == null)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("PoolManager");
-			poolManagerScript = gameObject.GetComponent<ObstaclePoolManager>();
+			poolManagerScript = GameObject.FindGameObjectWithTag("PoolManager").GetComponent<ObstaclePoolManager>();
 		}
 	}
 
@@ -90,10 +87,8 @@ public class SpikesController : MonoBehaviour
 	{
 		if (gameManagerScript == null)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("GameManager");
-			gameManagerScript = gameObject.GetComponent<GameManagerBuildBox>();
-			GameObject gameObject2 = GameObject.FindGameObjectWithTag("GameScorer");
-			gameScorerScript = gameObject2.GetComponent<GameScorer>();
+			gameManagerScript = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManagerBuildBox>();
+			gameScorerScript = GameObject.FindGameObjectWithTag("GameScorer").GetComponent<GameScorer>();
 		}
 		return gameManagerScript;
 	}
@@ -102,7 +97,7 @@ public class SpikesController : MonoBehaviour
 	{
 		spikes = new List<GameObject>();
 		// Every direct child counts as a spike, in hierarchy order, so index 0 is the first child.
-		foreach (Transform item in base.transform)
+		foreach (Transform item in transform)
 		{
 			spikes.Add(item.gameObject);
 		}
@@ -111,14 +106,14 @@ public class SpikesController : MonoBehaviour
 	private void pickAllCoins()
 	{
 		coins = new List<GameObject>();
-		int num = 0;
+		int coinIndex = 0;
 		// Coin k is turned k * 25.5 degrees about z, e.g. the fifth coin (k = 4) sits at 102
 		// degrees.
 		foreach (Transform item in allCoins.transform)
 		{
 			coins.Add(item.gameObject);
-			item.gameObject.transform.localRotation = Quaternion.Euler(0f, 0f, num * 25.5f);
-			num++;
+			item.localRotation = Quaternion.Euler(0f, 0f, coinIndex * 25.5f);
+			coinIndex++;
 		}
 	}
 
@@ -126,18 +121,18 @@ public class SpikesController : MonoBehaviour
 	{
 		for (int i = 0; i < coins.Count; i++)
 		{
-			GameObject gameObject = spikes[i];
-			GameObject gameObject2 = coins[i];
-			gameObject2.SetActive(false);
-			gameObject2.transform.GetChild(0).transform.localScale = new Vector3(0f, 0f, 0f);
+			GameObject spike = spikes[i];
+			GameObject coin = coins[i];
+			coin.SetActive(false);
+			coin.transform.GetChild(0).localScale = new Vector3(0f, 0f, 0f);
 		}
 	}
 
 	private void setCoins()
 	{
 		getGameManager();
-		bool flag = gameManagerScript.isCurrencyOn();
-		if (!flag)
+		bool isCurrencyOn = gameManagerScript.isCurrencyOn();
+		if (!isCurrencyOn)
 		{
 			return;
 		}
@@ -145,17 +140,17 @@ public class SpikesController : MonoBehaviour
 		// drawn from 5 to 10.
 		int count = spikes.Count;
 		count -= 5;
-		int num2 = 1;
+		int coinCount = 1;
 		if (gameManagerScript.gameMode == GameManagerBuildBox.GameMode.BONUS)
 		{
-			num2 = 3;
+			coinCount = 3;
 		}
 		// Draws can repeat, so a BONUS ring may show fewer than three distinct coins.
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < coinCount; i++)
 		{
 			int index = UnityEngine.Random.Range(5, count);
-			GameObject gameObject = coins[index];
-			gameObject.SetActive(true);
+			GameObject coin = coins[index];
+			coin.SetActive(true);
 		}
 	}
 
@@ -274,10 +269,10 @@ public class SpikesController : MonoBehaviour
 		}
 		case SpikeType.Single:
 		{
-			List<int> list = new List<int>();
-			list.Add(0);
+			List<int> places = new List<int>();
+			places.Add(0);
 			hideAllSpkies();
-			activeSpikePlaces(list);
+			activeSpikePlaces(places);
 			break;
 		}
 		case SpikeType.Coin:
@@ -296,11 +291,11 @@ public class SpikesController : MonoBehaviour
 
 	private void setFlowerPlaces()
 	{
-		GameObject gameObject = spikes[0];
+		GameObject firstSpike = spikes[0];
 		for (int i = 1; i < 6; i++)
 		{
-			GameObject gameObject2 = spikes[i];
-			gameObject2.transform.localPosition = gameObject.transform.position;
+			GameObject spike = spikes[i];
+			spike.transform.localPosition = firstSpike.transform.position;
 		}
 	}
 
@@ -310,24 +305,24 @@ public class SpikesController : MonoBehaviour
 	/// </summary>
 	public void hideLastCubes(int number)
 	{
-		List<int> list = new List<int>();
-		int num = spikes.Count - 1;
+		List<int> places = new List<int>();
+		int spikeIndex = spikes.Count - 1;
 		for (int i = 0; i < number; i++)
 		{
-			list.Add(num);
-			num--;
+			places.Add(spikeIndex);
+			spikeIndex--;
 		}
-		InactiveSpikePlaces(list);
+		InactiveSpikePlaces(places);
 	}
 
 	public void hideAllSpkies()
 	{
 		for (int i = 0; i < spikes.Count; i++)
 		{
-			GameObject gameObject = spikes[i];
-			gameObject.SetActive(false);
+			GameObject spike = spikes[i];
+			spike.SetActive(false);
 			// Spikes are left at zero scale so OnTriggerEnter can grow them in.
-			gameObject.transform.localScale = new Vector3(0f, 0f, 0f);
+			spike.transform.localScale = new Vector3(0f, 0f, 0f);
 		}
 	}
 
@@ -335,39 +330,37 @@ public class SpikesController : MonoBehaviour
 	{
 		for (int i = 0; i < spikes.Count; i++)
 		{
-			GameObject gameObject = spikes[i];
-			gameObject.SetActive(true);
-			gameObject.transform.localScale = new Vector3(0f, 0f, 0f);
+			GameObject spike = spikes[i];
+			spike.SetActive(true);
+			spike.transform.localScale = new Vector3(0f, 0f, 0f);
 		}
 	}
 
 	public void showAlternate(GameManagerBuildBox.Obstacles index)
 	{
-		int num = getSpikeAlternateNumber(index);
-		// Runs of num shown spikes alternate with num hidden ones; for num = 2, indices 0,1 show,
-		// 2,3 hide, 4,5 show.
-		int num2 = num * 2;
+		int runLength = getSpikeAlternateNumber(index);
+		// Runs of runLength shown spikes alternate with runLength hidden ones; for runLength = 2,
+		// indices 0,1 show, 2,3 hide, 4,5 show.
+		int period = runLength * 2;
 		for (int i = 0; i < spikes.Count; i++)
 		{
-			GameObject gameObject = spikes[i];
-			if (i % num2 < num)
+			GameObject spike = spikes[i];
+			if (i % period < runLength)
 			{
-				gameObject.SetActive(true);
+				spike.SetActive(true);
 			}
 		}
 	}
 
 	public void showRandomGaps(GameManagerBuildBox.Obstacles index)
 	{
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
+		List<int> gaps = new List<int>();
 		if (gameManagerScript == null)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("GameManager");
-			gameManagerScript = gameObject.GetComponent<GameManagerBuildBox>();
+			gameManagerScript = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManagerBuildBox>();
 		}
-		list2 = getRandomGapArray();
-		InactiveSpikePlaces(list2);
+		gaps = getRandomGapArray();
+		InactiveSpikePlaces(gaps);
 	}
 
 	/// <summary>
@@ -377,7 +370,7 @@ public class SpikesController : MonoBehaviour
 	private List<int> getRandomGapArray()
 	{
 		List<int> result = new List<int>();
-		string[] array = new string[29]
+		string[] gapPatterns = new string[]
 		{
 			"0,1,3,4,5,6,8,9,13,14,15", "1,2,4,5,7,8,10,11,12,13,15", "1,3,4,5,8,9,10,11,12,13,15", "0,1,2,4,5,6,7,11,12,13,15", "0,1,2,3,4,7,8,10,11,13,14", "0,2,3,4,5,6,8,9,12,13,15", "0,1,2,5,6,8,9,10,11,13,14", "0,1,3,4,8,9,10,11,12,14,15", "0,1,2,4,5,6,7,8,12,13,15", "1,3,6,7,8,9,11,12,13,14,15",
 			"0,2,3,4,6,7,9,10,11,14,15", "0,2,3,4,6,7,8,10,11,12,14", "0,1,2,3,6,7,9,10,11,13,14", "2,3,4,5,6,7,11,12,13,14,15", "1,2,3,5,6,7,9,10,12,13,15", "1,2,3,5,6,7,8,9,11,12,15", "0,2,4,5,6,7,10,11,12,13,15", "0,1,2,3,6,7,9,10,11,12,13", "2,3,4,6,7,9,10,11,14,15", "2,4,5,7,8,10,11,12,13,14",
@@ -385,54 +378,53 @@ public class SpikesController : MonoBehaviour
 		};
 		if (gameManagerScript == null)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("GameManager");
-			gameManagerScript = gameObject.GetComponent<GameManagerBuildBox>();
+			gameManagerScript = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManagerBuildBox>();
 		}
-		int num = UnityEngine.Random.Range(0, array.Length);
-		result = stringToInt(array[num]);
+		int patternIndex = UnityEngine.Random.Range(0, gapPatterns.Length);
+		result = stringToInt(gapPatterns[patternIndex]);
 		return result;
 	}
 
-	private List<int> stringToInt(string stringsval)
+	private List<int> stringToInt(string csv)
 	{
-		List<int> list = new List<int>();
-		string[] array = stringsval.Split(',');
-		for (int i = 0; i < array.Length; i++)
+		List<int> values = new List<int>();
+		string[] parts = csv.Split(',');
+		for (int i = 0; i < parts.Length; i++)
 		{
 			// int.Parse throws on any entry that is not a plain integer.
-			int item = int.Parse(array[i]);
-			list.Add(item);
+			int item = int.Parse(parts[i]);
+			values.Add(item);
 		}
-		return list;
+		return values;
 	}
 
 	public void showFront(GameManagerBuildBox.Obstacles index)
 	{
-		List<int> list = new List<int>();
-		int num = getSpikeFrontsNumber(index);
-		int num2 = 0;
+		List<int> places = new List<int>();
+		int frontCount = getSpikeFrontsNumber(index);
+		int firstFront = 0;
 		// Each front spike is paired with the one half a ring away, e.g. 16 spikes and 3 fronts
 		// give pairs (0,8), (1,9), (2,10).
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < frontCount; i++)
 		{
-			int item = num2 + i;
-			int num3 = item + spikes.Count / 2;
-			if (item > spikes.Count / 2)
+			int front = firstFront + i;
+			int opposite = front + spikes.Count / 2;
+			if (front > spikes.Count / 2)
 			{
-				num3 = item - spikes.Count / 2;
+				opposite = front - spikes.Count / 2;
 			}
-			list.Add(item);
-			list.Add(num3);
+			places.Add(front);
+			places.Add(opposite);
 		}
-		activeSpikePlaces(list);
+		activeSpikePlaces(places);
 	}
 
 	public void activeSpikePlaces(List<int> places)
 	{
 		for (int i = 0; i < places.Count; i++)
 		{
-			GameObject gameObject = spikes[places[i]];
-			gameObject.SetActive(true);
+			GameObject spike = spikes[places[i]];
+			spike.SetActive(true);
 		}
 	}
 
@@ -440,8 +432,8 @@ public class SpikesController : MonoBehaviour
 	{
 		for (int i = 0; i < places.Count; i++)
 		{
-			GameObject gameObject = spikes[places[i]];
-			gameObject.SetActive(false);
+			GameObject spike = spikes[places[i]];
+			spike.SetActive(false);
 		}
 	}
 
@@ -576,8 +568,8 @@ public class SpikesController : MonoBehaviour
 		float obstacleAngle = gameManagerScript.getObstacleAngle(obstacleIndex);
 		// Stops any yoyo tween from the previous use of this ring so it does not override the new
 		// rotation.
-		base.transform.parent.transform.DOKill();
-		float num = 0f;
+		transform.parent.DOKill();
+		float angle = 0f;
 		if (obstacleIndex == GameManagerBuildBox.Obstacles.Spike_Sequential)
 		{
 			// Sequential rings never move, whatever state was passed in.
@@ -585,46 +577,44 @@ public class SpikesController : MonoBehaviour
 		}
 		if (movingState != GameManagerBuildBox.ObstaclesState.Stationary)
 		{
-			float rotationAngel = getRotationAngel();
-			float num2 = gameManagerScript.randomDirection();
-			num = rotationAngel * num2;
+			float rotationAngle = getRotationAngel();
+			float direction = gameManagerScript.randomDirection();
+			angle = rotationAngle * direction;
 		}
 		switch (movingState)
 		{
 		case GameManagerBuildBox.ObstaclesState.Stationary:
-			base.transform.localRotation = Quaternion.Euler(0f, 0f, obstacleAngle);
+			transform.localRotation = Quaternion.Euler(0f, 0f, obstacleAngle);
 			break;
 		case GameManagerBuildBox.ObstaclesState.Move_Continous:
 		{
 			// Continuous spin is handed to AnimationScript; OnTriggerExit stops it.
-			GetComponent<AnimationScript>().rotationAngle.z = num;
+			GetComponent<AnimationScript>().rotationAngle.z = angle;
 			GetComponent<AnimationScript>().isAnimated = true;
 			break;
 		}
 		case GameManagerBuildBox.ObstaclesState.Move_OneTime:
 		{
-			// Starts from the previous obstacle's angle and turns to num over 0.5 s after a 0.2 s
+			// Starts from the previous obstacle's angle and turns to angle over 0.5 s after a 0.2 s
 			// delay.
-			base.transform.localRotation = Quaternion.Euler(0f, 0f, previousObstacleAngle);
-			float to2 = num;
-			Vector3 endValue2 = new Vector3(0f, 0f, to2);
-			base.transform.DOLocalRotate(endValue2, 0.5f).SetDelay(0.2f);
+			transform.localRotation = Quaternion.Euler(0f, 0f, previousObstacleAngle);
+			Vector3 endRotation = new Vector3(0f, 0f, angle);
+			transform.DOLocalRotate(endRotation, 0.5f).SetDelay(0.2f);
 			break;
 		}
 		case GameManagerBuildBox.ObstaclesState.Move_Yoyo:
 		{
 			float rotationYoyoTime = getRotationYoyoTime();
-			float num2 = gameManagerScript.randomDirection();
+			float direction = gameManagerScript.randomDirection();
 			// The direction is randomised a second time here, and this yoyo rotates the parent
 			// rather than this transform.
-			float num3 = num = num * num2;
-			// The parent swings between obstacleAngle - num and obstacleAngle + num; e.g. 90 and
-			// 40 swing it between 50 and 130 degrees, with 8 yoyo loops making four round trips.
-			float z = num3 * -1f + obstacleAngle;
-			base.transform.parent.transform.localRotation = Quaternion.Euler(0f, 0f, z);
-			float to = num + obstacleAngle;
-			Vector3 endValue = new Vector3(0f, 0f, to);
-			base.transform.parent.transform.DOLocalRotate(endValue, rotationYoyoTime).SetLoops(8, LoopType.Yoyo)
+			angle *= direction;
+			// The parent swings between obstacleAngle - angle and obstacleAngle + angle; e.g. 90
+			// and 40 swing it between 50 and 130 degrees, with 8 yoyo loops making four round trips.
+			float startAngle = angle * -1f + obstacleAngle;
+			transform.parent.localRotation = Quaternion.Euler(0f, 0f, startAngle);
+			Vector3 endRotation = new Vector3(0f, 0f, angle + obstacleAngle);
+			transform.parent.DOLocalRotate(endRotation, rotationYoyoTime).SetLoops(8, LoopType.Yoyo)
 				.SetEase(Ease.Linear);
 			break;
 		}
@@ -638,25 +628,25 @@ public class SpikesController : MonoBehaviour
 		{
 			Color obstacleColor = gameManagerScript.getObstacleColor();
 			checkMovingState();
-			gameManagerScript.showPowerUp(base.transform.position);
+			gameManagerScript.showPowerUp(transform.position);
 			for (int i = 0; i < spikes.Count; i++)
 			{
-				GameObject gameObject = spikes[i];
+				GameObject spike = spikes[i];
 				// coins is read with the spike index, so there must be at least as many coins as
 				// spikes.
-				GameObject gameObject2 = coins[i];
-				if (gameObject.activeSelf)
+				GameObject coin = coins[i];
+				if (spike.activeSelf)
 				{
 					// Each active spike grows over 0.6 s to spikeScale wide, 60 high and 100 deep,
 					// and takes the current obstacle colour.
-					iTween.ScaleTo(gameObject, iTween.Hash("x", spikeScale, "y", 60, "z", 100, "time", 0.6f));
-					gameObject.GetComponent<MeshRenderer>().material.color = obstacleColor;
-					gameObject.GetComponent<Enemy>().obstacleColor = obstacleColor;
+					iTween.ScaleTo(spike, iTween.Hash("x", spikeScale, "y", 60, "z", 100, "time", 0.6f));
+					spike.GetComponent<MeshRenderer>().material.color = obstacleColor;
+					spike.GetComponent<Enemy>().obstacleColor = obstacleColor;
 				}
-				if (gameObject2.activeSelf)
+				if (coin.activeSelf)
 				{
-					GameObject gameObject3 = gameObject2.transform.GetChild(0).gameObject;
-					iTween.ScaleTo(gameObject3, iTween.Hash("x", coinScale, "y", coinScale, "z", coinScale, "time", 0.6f));
+					GameObject coinMesh = coin.transform.GetChild(0).gameObject;
+					iTween.ScaleTo(coinMesh, iTween.Hash("x", coinScale, "y", coinScale, "z", coinScale, "time", 0.6f));
 				}
 			}
 		}
@@ -668,28 +658,28 @@ public class SpikesController : MonoBehaviour
 		{
 			GetComponent<AnimationScript>().isAnimated = false;
 			SoundManager.Instance.PlaySound(SoundManager.Instance.soundTick, true, 1f);
-			bool flag = false;
+			bool anySpikeGrown = false;
 			for (int i = 0; i < spikes.Count; i++)
 			{
-				GameObject gameObject = spikes[i];
-				GameObject gameObject2 = coins[i];
-				if (gameObject.activeSelf)
+				GameObject spike = spikes[i];
+				GameObject coin = coins[i];
+				if (spike.activeSelf)
 				{
 					// The scale is read before the shrink tween starts, so the fast score counts
 					// only rings whose spikes had begun to grow.
-					if (gameObject.transform.localScale.x > 0f)
+					if (spike.transform.localScale.x > 0f)
 					{
-						flag = true;
+						anySpikeGrown = true;
 					}
-					iTween.ScaleTo(gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.6f));
+					iTween.ScaleTo(spike, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.6f));
 				}
-				if (gameObject2.activeSelf)
+				if (coin.activeSelf)
 				{
-					GameObject gameObject3 = gameObject2.transform.GetChild(0).gameObject;
-					iTween.ScaleTo(gameObject3, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.6f));
+					GameObject coinMesh = coin.transform.GetChild(0).gameObject;
+					iTween.ScaleTo(coinMesh, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.6f));
 				}
 			}
-			if (flag)
+			if (anySpikeGrown)
 			{
 				gameManagerScript.incrementFastScore();
 			}
