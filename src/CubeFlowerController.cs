@@ -55,8 +55,7 @@ public class CubeFlowerController : MonoBehaviour {
 	void setPoolManager()
 	{
 		if (poolManagerScript == null) {
-			GameObject gameManager = GameObject.FindGameObjectWithTag ("PoolManager");
-			poolManagerScript = gameManager.GetComponent<ObstaclePoolManager> () as ObstaclePoolManager;
+			poolManagerScript = GameObject.FindGameObjectWithTag ("PoolManager").GetComponent<ObstaclePoolManager> ();
 		}
 
 

@@ -57,8 +57,7 @@ public class DoorController : MonoBehaviour {
 	void setPoolManager()
 	{
 		if (poolManagerScript == null) {
-			GameObject gameManager = GameObject.FindGameObjectWithTag ("PoolManager");
-			poolManagerScript = gameManager.GetComponent<ObstaclePoolManager> () as ObstaclePoolManager;
+			poolManagerScript = GameObject.FindGameObjectWithTag ("PoolManager").GetComponent<ObstaclePoolManager> ();
 		}
 
 
@@ -152,10 +151,8 @@ public class DoorController : MonoBehaviour {
 		showAllDoors ();
 		int rondomIndex = Random.Range(0,4);
 
-		GameObject doo = doors [0];
-		doo.SetActive (false);
-		GameObject doo1 = doors [2];
-		doo1.SetActive (false);
+		doors [0].SetActive (false);
+		doors [2].SetActive (false);
 
 	}
 

@@ -53,8 +53,7 @@ public class MissionGenericController : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
-		GameObject obj1 = GameObject.FindGameObjectWithTag("GameManager");
-		gameManagerScript = obj1.GetComponent<GameManagerBuildBox>();
+		gameManagerScript = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManagerBuildBox>();
 		// Runs in Awake so every child is placed and shrunk to zero before any setCategory call.
 		arrangeAllObstacles();
 
@@ -62,8 +61,7 @@ public class MissionGenericController : MonoBehaviour
 
 	void Start ()
 	{
-		GameObject obj1 = GameObject.FindGameObjectWithTag("GameManager");
-		gameManagerScript = obj1.GetComponent<GameManagerBuildBox>();
+		gameManagerScript = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManagerBuildBox>();
 	}
 
 	// Update is called once per frame
@@ -79,7 +77,7 @@ public class MissionGenericController : MonoBehaviour
 	public int getDirectionInt()
 	{
 
-		if ((int)directionMoving == (int)MissionDirection.AntiClockWise)
+		if (directionMoving == MissionDirection.AntiClockWise)
 		{
 			return 1;
 		}
@@ -95,9 +93,9 @@ public class MissionGenericController : MonoBehaviour
 	/// BIG_n categories n children stay shown, so with 5 obstacles SMALL_2 hides 3. The skip
 	/// categories hide a fixed count.
 	/// </summary>
-	public int hideCount(MissionCategories fanCat)
+	public int hideCount(MissionCategories cat)
 	{
-		switch (fanCat)
+		switch (cat)
 		{
 		case MissionGenericController.MissionCategories.SMALL_1:
 			return numberObstacles - 1;
@@ -137,14 +135,14 @@ public class MissionGenericController : MonoBehaviour
 		// and the first loop has already zeroed that child, so the clones start zeroed too.
 		if (transform.childCount < numberObstacles)
 		{
-			GameObject fanObjClone = transform.GetChild(0).gameObject;
+			GameObject firstChild = transform.GetChild(0).gameObject;
 			for (int i = transform.childCount; i < numberObstacles; i++)
 			{
-				GameObject fanObjNew  = (GameObject) Instantiate(fanObjClone);
-				fanObjNew.transform.parent = fanObjClone.transform.parent;
-				fanObjNew.transform.localPosition = new Vector3(0, 0, 0);
-				fanObjNew.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, i*angleRotation));
-				scaleZeroMesh(fanObjNew);
+				GameObject clone = Instantiate(firstChild);
+				clone.transform.parent = firstChild.transform.parent;
+				clone.transform.localPosition = new Vector3(0, 0, 0);
+				clone.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, i*angleRotation));
+				scaleZeroMesh(clone);
 			}
 		}
 
@@ -153,8 +151,8 @@ public class MissionGenericController : MonoBehaviour
 
 	public virtual void scaleZeroMesh(GameObject obj)
 	{
-		GameObject fanBladeObj = (GameObject) obj.transform.GetChild(0).gameObject;
-		fanBladeObj.transform.localScale = new Vector3(0, 0, 0);
+		GameObject mesh = obj.transform.GetChild(0).gameObject;
+		mesh.transform.localScale = new Vector3(0, 0, 0);
 	}
 
 	/// <summary>
@@ -179,11 +177,10 @@ public class MissionGenericController : MonoBehaviour
 		GameManagerBuildBox.ObstaclesState movingState, MissionDirection directionMoving1)
 	{
 
-		MissionCategories fanCat = cat;
-		hideLastObstacles(hideCount(fanCat));
+		hideLastObstacles(hideCount(cat));
 		// The skip categories keep the full spacing, so hidden children leave gaps. The other
 		// categories spread the shown children evenly.
-		if (fanCat == MissionCategories.SMALL_SKIP_2 || fanCat == MissionCategories.SMALL_SKIP_1)
+		if (cat == MissionCategories.SMALL_SKIP_2 || cat == MissionCategories.SMALL_SKIP_1)
 		{
 			arrangeInCircularAll();
 		}
@@ -232,43 +229,43 @@ public class MissionGenericController : MonoBehaviour
 
 	public virtual void checkMovingState()
 	{
-		float content;
-		content = gameManagerScript.previousObstacleAngle;
-		float contentCurrent = gameManagerScript.getObstacleAngle(GameManagerBuildBox.Obstacles.M_FAN);
-		Debug.Log("randomAngel is " + contentCurrent);
+		float previousAngle;
+		previousAngle = gameManagerScript.previousObstacleAngle;
+		float currentAngle = gameManagerScript.getObstacleAngle(GameManagerBuildBox.Obstacles.M_FAN);
+		Debug.Log("randomAngel is " + currentAngle);
 		// Stops any rotation tween still running from an earlier approach before a new one starts.
 		transform.DOKill(false);
 
 		switch (movingState)
 		{
 		case GameManagerBuildBox.ObstaclesState.Stationary:
-			transform.localRotation = Quaternion.Euler(0,0,contentCurrent);
+			transform.localRotation = Quaternion.Euler(0,0,currentAngle);
 
 			break;
 
 		case GameManagerBuildBox.ObstaclesState.Move_Continous:
-			transform.localRotation = Quaternion.Euler(0,0,contentCurrent);
+			transform.localRotation = Quaternion.Euler(0,0,currentAngle);
 			float rotationSpeed = getContinousRotationSpeed ();
 			GetComponent<AnimationScript>().rotationAngle.z = rotationSpeed*getDirectionInt();
 			GetComponent<AnimationScript>().isAnimated = true;
 			break;
 
 		case GameManagerBuildBox.ObstaclesState.Move_Yoyo:
-			float time1 = getRotationYoyoTime();
+			float yoyoTime = getRotationYoyoTime();
 			float angleRotate = 45* getDirectionInt();
 			// Starts at minus 45 degrees from the current angle and swings to plus 45. Eight yoyo
-			// loops of time1 seconds each make one full sweep per loop.
-			float angleRotateNew = angleRotate * -1 + contentCurrent;
+			// loops of yoyoTime seconds each make one full sweep per loop.
+			float angleRotateNew = angleRotate * -1 + currentAngle;
 			transform.localRotation = Quaternion.Euler(0,0,angleRotateNew);
-			transform.DOLocalRotate(new Vector3(0, 0, angleRotate + contentCurrent), time1).SetLoops(8, LoopType.Yoyo).SetEase(Ease.Linear);
+			transform.DOLocalRotate(new Vector3(0, 0, angleRotate + currentAngle), yoyoTime).SetLoops(8, LoopType.Yoyo).SetEase(Ease.Linear);
 
 			break;
 
 		case GameManagerBuildBox.ObstaclesState.Move_OneTime:
 			// Starts from the game manager's previous angle rather than the new one, then turns by
 			// the one-time angle with the direction sign over half a second.
-			transform.localRotation = Quaternion.Euler(0,0,content);
-			transform.DOLocalRotate(new Vector3(0, 0, content + getOneTimeRotationAngel()*getDirectionInt() ), 0.5f).SetDelay(0.1f);
+			transform.localRotation = Quaternion.Euler(0,0,previousAngle);
+			transform.DOLocalRotate(new Vector3(0, 0, previousAngle + getOneTimeRotationAngel()*getDirectionInt() ), 0.5f).SetDelay(0.1f);
 			break;
 		
 		}

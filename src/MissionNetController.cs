@@ -116,7 +116,7 @@ public class MissionNetController : MissionGenericController {
 	{
 		for (int i = 0; i < obj.transform.childCount; i++)
 		{
-			GameObject fanBladeObj = (GameObject) obj.transform.GetChild(i).gameObject;
+			GameObject fanBladeObj = obj.transform.GetChild(i).gameObject;
 			fanBladeObj.SetActive(false);
 		}
 	}
@@ -127,7 +127,7 @@ public class MissionNetController : MissionGenericController {
 		GameObject heli = obstacle.transform.parent.gameObject;
 		for (int i = 0; i < heli.transform.childCount; i++)
 		{
-			GameObject fanBladeObj = (GameObject) heli.transform.GetChild(i).gameObject;
+			GameObject fanBladeObj = heli.transform.GetChild(i).gameObject;
 			// The Y offsets -6 when out and -2 when in give the hidden and shown positions of the
 			// blades.
 			fanBladeObj.transform.DOLocalMoveY(-6.0f, 0.3f);
@@ -139,7 +139,7 @@ public class MissionNetController : MissionGenericController {
 		GameObject heli = obstacle.transform.parent.gameObject;
 		for (int i = 0; i < heli.transform.childCount; i++)
 		{
-			GameObject fanBladeObj = (GameObject) heli.transform.GetChild(i).gameObject;
+			GameObject fanBladeObj = heli.transform.GetChild(i).gameObject;
 
 			fanBladeObj.SetActive(true);
 			fanBladeObj.transform.DOLocalMoveY(-2.0f, 0.3f);
@@ -151,7 +151,7 @@ public class MissionNetController : MissionGenericController {
 		GameObject heli = obstacle.transform.parent.gameObject;
 		// Needs the parent to have at least two children. Both meshes get col, and col2 is
 		// ignored.
-		GameObject propObjNext = (GameObject) heli.transform.GetChild(1).gameObject;
+		GameObject propObjNext = heli.transform.GetChild(1).gameObject;
 		obstacle.GetComponent<MeshRenderer>().materials[0].color = col;
 		propObjNext.GetComponent<MeshRenderer>().materials[0].color = col;
 

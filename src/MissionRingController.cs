@@ -90,7 +90,7 @@ public class MissionRingController : MissionGenericController {
 	{
 		for (int i = 0; i < obj.transform.childCount; i++)
 		{
-			GameObject fanBladeObj = (GameObject) obj.transform.GetChild(i).gameObject;
+			GameObject fanBladeObj = obj.transform.GetChild(i).gameObject;
 			fanBladeObj.SetActive(isShowActive);
 		}
 
@@ -117,8 +117,8 @@ public class MissionRingController : MissionGenericController {
 		// at least one child with a MeshRenderer.
 		for (int i = 0; i < obstacle.transform.childCount; i++)
 		{
-			GameObject fanBladeObj = (GameObject) obstacle.transform.GetChild(i).gameObject;
-			GameObject innerBarObj = (GameObject) fanBladeObj.transform.GetChild(0).gameObject;
+			GameObject fanBladeObj = obstacle.transform.GetChild(i).gameObject;
+			GameObject innerBarObj = fanBladeObj.transform.GetChild(0).gameObject;
 			innerBarObj.GetComponent<MeshRenderer>().materials[0].color = col;
 		}
 

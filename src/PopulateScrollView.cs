@@ -21,7 +21,7 @@ public class PopulateScrollView : MonoBehaviour {
 		// less adds none.
 		for(int i=1;i<numberOfChars;i++)
 		{
-			GameObject charsPrefabi = (GameObject)Instantiate(charsPrefab);
+			GameObject charsPrefabi = Instantiate(charsPrefab);
 			charsPrefabi.transform.parent = transform;
 		}
 	}
