@@ -94,7 +94,7 @@ public class UIManager : MonoBehaviour
     public GameObject ScreenShotFrame;
     public GameObject ScreenShotImage;
 
-    private Texture2D ScreenShotSprite;
+    private Texture2D ScreenShotTexture;
     private Sprite ScreenShotCreatedSprite;
 
     [Header("GamePlay values")]
@@ -294,12 +294,12 @@ public class UIManager : MonoBehaviour
         if (UserDefaultsHandler.getSelectedTube() != 1)
         {
             
-            Color updessColor = UserDefaultsHandler.hexToColor("151515FF");
-            textScore.color = updessColor;
-            textGameOverScore.color = updessColor;
-            textHighScore.color = updessColor;
-            textGameVersion.color = updessColor;
-            textMissionHeading.color = updessColor;
+            Color dayTextColor = UserDefaultsHandler.hexToColor("151515FF");
+            textScore.color = dayTextColor;
+            textGameOverScore.color = dayTextColor;
+            textHighScore.color = dayTextColor;
+            textGameVersion.color = dayTextColor;
+            textMissionHeading.color = dayTextColor;
             imageGameLogo.GetComponent<Image>().sprite = dayLogo;
         }
         else
@@ -334,15 +334,15 @@ public class UIManager : MonoBehaviour
 
             textMissionHeading.enabled = true;
             string kind = "STORY";
-            int num = PellalioGameState.Instance.getMissionNum();
+            int missionNumber = PellalioGameState.Instance.getMissionNum();
             if (PellalioGameState.Instance.getMissionType() == 0)
             {
                 kind = "ARCADE";
                 // Arcade missions are numbered across difficulties in steps of 15. Example:
                 // mission 3 at difficulty 2 is shown as 33.
-                num += 15 * (int)PellalioGameState.Instance.getMissionDifficult();
+                missionNumber += 15 * (int)PellalioGameState.Instance.getMissionDifficult();
             }
-            textMissionHeading.text = kind + "\n" + num;
+            textMissionHeading.text = kind + "\n" + missionNumber;
         }
         else
         {
@@ -407,8 +407,8 @@ public class UIManager : MonoBehaviour
     /// </summary>
     void setScoreMultiLevels(){
         int level = PlayerPrefs.GetInt(UserDefaultsHandler.progressBarLevelScoreMulti);
-        textScoreMultiLevel.text = string.Empty + (level + 1);
-        textScoreMultiLevelNext.text = string.Empty + (level + 2);
+        textScoreMultiLevel.text = "" + (level + 1);
+        textScoreMultiLevelNext.text = "" + (level + 2);
     }
 
     public void scoreMultiMeterComplete(){
@@ -438,7 +438,7 @@ public class UIManager : MonoBehaviour
         int level = UserDefaultsHandler.getProgressBarLevel();
         int currentPercentage = UserDefaultsHandler.getProgressBarPercentage();
         progressBar.GetComponent<EnergyBar> ().valueCurrent = currentPercentage;
-        textLvl.text = string.Empty + (level + 1);
+        textLvl.text = "" + (level + 1);
         // This must run before isNextLevel below, which reads the currentProgressBarValue set
         // here. The bar was given the stored value on the line above, so it starts from the old
         // progress, and updateProgressBar shows the new one a second after the bar opens.
@@ -626,7 +626,7 @@ public class UIManager : MonoBehaviour
         if(oneMoreLifeFreeChance > 0){
             btnOneMoreLife.SetActive(false);
             btnOneMoreLifeFree.SetActive(true);
-            btnOneMoreLifeFree.GetComponentInChildren<Text>().text = string.Empty + oneMoreLifeFreeChance;
+            btnOneMoreLifeFree.GetComponentInChildren<Text>().text = "" + oneMoreLifeFreeChance;
         }
     }
     /// <summary>
@@ -640,7 +640,7 @@ public class UIManager : MonoBehaviour
         {
             if (oneMoreLifeCurrentTime >= 0)
             {
-                textOneMoreLife.text = string.Empty + oneMoreLifeCurrentTime;
+                textOneMoreLife.text = "" + oneMoreLifeCurrentTime;
                 oneMoreLifeCurrentTime--;
                 Invoke("startOneMoreLifeTimer", 1);
                 btnOneMoreLife.GetComponent<EMSimpleMotion>().PlayMotion("Motion288dc");
@@ -872,20 +872,20 @@ public class UIManager : MonoBehaviour
         UserDefaultsHandler.saveHighScore(score);
         UserDefaultsHandler.addGems(currency);
         int highScore = UserDefaultsHandler.getHighScore();
-        textGameOverScore.text = string.Empty + score;
+        textGameOverScore.text = "" + score;
         textHighScore.text = LocalizationManager.Instance.GetLocalizedText("HIGH_SCORE") + " " + highScore;
         updateGameOverCurrency();
     }
     public void updateGameOverCurrency(){
         int currency = UserDefaultsHandler.getGems();
-        textTotalCurrency.text = string.Empty + currency;
+        textTotalCurrency.text = "" + currency;
     }
     public void updateScore(int score){
-        textScore.text = string.Empty + score;
+        textScore.text = "" + score;
     }
     public void updateCurrency(int currency)
     {
-        textCurrency.text = string.Empty + currency;
+        textCurrency.text = "" + currency;
     }
 
     private void OnCompleteRewardedAdToEarnCoins()
@@ -987,7 +987,7 @@ public class UIManager : MonoBehaviour
     {
         progressBar.GetComponent<EnergyBar> ().valueCurrent = currentProgressBarValue;
         int level = UserDefaultsHandler.getProgressBarLevel();
-        textLvl.text = string.Empty + (level + 1);
+        textLvl.text = "" + (level + 1);
 
         if(levelUpNow.activeSelf){
             levelUpNow.GetComponent<EMSimpleMotion>().PlayMotion("LevelUpBounce");
@@ -1009,7 +1009,7 @@ public class UIManager : MonoBehaviour
                 // The stored level is zero-based, and it is about to be incremented, so the label
                 // shows the stored level plus 2. Example: stored 3 means "Lvl 4" is being
                 // finished, and the label becomes 5.
-                textLvl.text = string.Empty + (level + 2);
+                textLvl.text = "" + (level + 2);
                 UserDefaultsHandler.saveProgressBarLevel(level + 1);
             levelKnob.SetActive(false);
             UserDefaultsHandler.saveProgressBarPercentage(0);
@@ -1104,8 +1104,8 @@ public class UIManager : MonoBehaviour
         int totalGems = UserDefaultsHandler.getGems();
         // Integer half of the price. Example: a price of 1000 shows the coming-soon button from
         // 500 coins.
-        int showRandomCharIndicator = (UserDefaultsHandler.CharPrice * 50 / 100);
-        if (totalGems >= showRandomCharIndicator)
+        int comingSoonGems = (UserDefaultsHandler.CharPrice * 50 / 100);
+        if (totalGems >= comingSoonGems)
         {
             return true;
         }
@@ -1172,54 +1172,54 @@ public class UIManager : MonoBehaviour
     /// These helpers do nothing when the object has no EMOpenCloseMotion. The forced variants
     /// differ only in passing true to Close.
     /// </summary>
-    private void easyClose(Text gameObject)
+    private void easyClose(Text label)
     {
-        EMOpenCloseMotion emOpenCloseMotion = gameObject.GetComponent<EMOpenCloseMotion>();
+        EMOpenCloseMotion emOpenCloseMotion = label.GetComponent<EMOpenCloseMotion>();
         if (emOpenCloseMotion)
         {
             emOpenCloseMotion.Close(false);
         }
     }
 
-    private void easyForcedClose(Text gameObject)
+    private void easyForcedClose(Text label)
     {
-        EMOpenCloseMotion emOpenCloseMotion = gameObject.GetComponent<EMOpenCloseMotion>();
+        EMOpenCloseMotion emOpenCloseMotion = label.GetComponent<EMOpenCloseMotion>();
         if (emOpenCloseMotion)
         {
             emOpenCloseMotion.Close(true);
         }
     }
 
-    private void easyOpen(Text gameObject)
+    private void easyOpen(Text label)
     {
-        EMOpenCloseMotion emOpenCloseMotion = gameObject.GetComponent<EMOpenCloseMotion>();
+        EMOpenCloseMotion emOpenCloseMotion = label.GetComponent<EMOpenCloseMotion>();
         if (emOpenCloseMotion)
         {
             emOpenCloseMotion.Open(false);
         }
     }
 
-    private void easyClose(GameObject gameObject)
+    private void easyClose(GameObject target)
     {
-        EMOpenCloseMotion emOpenCloseMotion = gameObject.GetComponent<EMOpenCloseMotion>();
+        EMOpenCloseMotion emOpenCloseMotion = target.GetComponent<EMOpenCloseMotion>();
         if (emOpenCloseMotion)
         {
             emOpenCloseMotion.Close(false);
         }
     }
 
-    private void easyForcedClose(GameObject gameObject)
+    private void easyForcedClose(GameObject target)
     {
-        EMOpenCloseMotion emOpenCloseMotion = gameObject.GetComponent<EMOpenCloseMotion>();
+        EMOpenCloseMotion emOpenCloseMotion = target.GetComponent<EMOpenCloseMotion>();
         if (emOpenCloseMotion)
         {
             emOpenCloseMotion.Close(true);
         }
     }
 
-    private void easyOpen(GameObject gameObject)
+    private void easyOpen(GameObject target)
     {
-        EMOpenCloseMotion emOpenCloseMotion = gameObject.GetComponent<EMOpenCloseMotion>();
+        EMOpenCloseMotion emOpenCloseMotion = target.GetComponent<EMOpenCloseMotion>();
         if (emOpenCloseMotion)
         {
             emOpenCloseMotion.Open(false);
