@@ -241,8 +241,8 @@ public class GameManagerBuildBox : MonoBehaviour {
 					tempList.Add(i);
 				}
 			}
-			int randomChar= tempList[UnityEngine.Random.Range(0,tempList.Count)];
-			UserDefaultsHandler.saveTubeSelected (randomChar);
+			int randomTube= tempList[UnityEngine.Random.Range(0,tempList.Count)];
+			UserDefaultsHandler.saveTubeSelected (randomTube);
 		}
 	}
 
@@ -679,7 +679,7 @@ public class GameManagerBuildBox : MonoBehaviour {
 	{
 		if (shouldShowStatic) {
 			// Range(0, 2) gives only Stationary or Move_OneTime.
-			ObstaclesState state= (ObstaclesState)UnityEngine. Random.Range(0, 2);
+			ObstaclesState state= (ObstaclesState)UnityEngine.Random.Range(0, 2);
 			return state;
 		}
 
@@ -689,8 +689,8 @@ public class GameManagerBuildBox : MonoBehaviour {
 		obstacleState= ObstaclesState.Stationary;
 		if (currentGamePlay.movingState == ObstaclesState.Move_Any) {
 			// Range(0, 3) gives 0 to 2, so the default case is never taken.
-			int randomObstacleNum = UnityEngine.Random.Range (0, 3);
-			switch (randomObstacleNum) {
+			int randomState = UnityEngine.Random.Range (0, 3);
+			switch (randomState) {
 			case 0:
 				obstacleState = ObstaclesState.Move_Continous;
 				break;
@@ -744,11 +744,11 @@ public class GameManagerBuildBox : MonoBehaviour {
 		int newAngle = 0;
 		int direction = randomDirection ();
 		
-		int maxAllowableAngle= getMaxAllowableAngleInInDirection (direction);
+		int maxAllowableAngle= getMaxAllowableAngleInDirection (direction);
 
 		if (maxAllowableAngle < minCshapeOffsetNew) {
 			direction = -1 * direction;
-			maxAllowableAngle= getMaxAllowableAngleInInDirection (direction);
+			maxAllowableAngle= getMaxAllowableAngleInDirection (direction);
 		}
 
 		if (maxAllowableAngle > maxCshapeOffsetNew) {
@@ -770,7 +770,7 @@ public class GameManagerBuildBox : MonoBehaviour {
 		return newAngle;
 	}
 	
-	private int getMaxAllowableAngleInInDirection (int direction)
+	private int getMaxAllowableAngleInDirection (int direction)
 	{
 		if (direction == 1)
 		{
@@ -868,7 +868,6 @@ public class GameManagerBuildBox : MonoBehaviour {
     public int minAngle;
 	public GameObject getSelectedCharacter()
 	{
-		int playerIndex= 0;
 		return Characters[0];
 	}
 
