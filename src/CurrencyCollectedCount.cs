@@ -19,7 +19,7 @@ public class CurrencyCollectedCount : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider other) {
 		if (other.gameObject.tag == "Player") {
-			base.GetComponentInParent<MissionGemsController> ().currencyCollected ();
+			GetComponentInParent<MissionGemsController> ().currencyCollected ();
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class CurrencyCollector : MonoBehaviour {
 			currencyParticle.transform.rotation = other.gameObject.transform.rotation;
 
 			// Hides the parent object rather than this one, so the whole pickup disappears.
-			base.gameObject.transform.parent.gameObject.SetActive (false);
+			transform.parent.gameObject.SetActive (false);
 
 			currencyParticle.GetComponent<ParticleSystem> ().Play ();
 

@@ -69,10 +69,10 @@ public class Enemy : MonoBehaviour {
 
 					ObstaclesController obstacleController = GameObject.FindGameObjectWithTag ("ObstacleController").GetComponent<ObstaclesController> ();
 					// Needs an ObstacleBuildBox on a parent of this object.
-					obstacleController.playerDeathWithObject (base.GetComponentInParent<ObstacleBuildBox> ().gameObject);
+					obstacleController.playerDeathWithObject (GetComponentInParent<ObstacleBuildBox> ().gameObject);
 				} else if (gameManagerScript.isPowerUpOn) {
-					base.transform.gameObject.SetActive (false);
-					gameManagerScript.showObstacleBrokenInPowerUp (base.transform.position, obstacleColor);
+					gameObject.SetActive (false);
+					gameManagerScript.showObstacleBrokenInPowerUp (transform.position, obstacleColor);
 				}
 			}
 		}

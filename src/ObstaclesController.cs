@@ -81,10 +81,10 @@ public class ObstaclesController : MonoBehaviour
                 indx = 0;
             }
 
-            GameObject lastStrip = obstacles[indx];
+            GameObject nextStrip = obstacles[indx];
 
             obj.GetComponent<ObstacleBuildBox>().hideAllChildren();
-            lastStrip.GetComponent<ObstacleBuildBox>().hideAllChildren();
+            nextStrip.GetComponent<ObstacleBuildBox>().hideAllChildren();
         }
     }
 }

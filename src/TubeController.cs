@@ -35,14 +35,13 @@ public class TubeController : MonoBehaviour
 
 	private void addObstacles()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
 			// Child i sits at z = i * tubeGap and gets tag i, e.g. the third child is at z 48 with
 			// tag 2.
-			Vector3 vector = new Vector3(0f, 0f, (float)i * tubeGap);
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
-			gameObject.transform.localPosition = vector;
-			gameObject.GetComponentInChildren<VortexTube>().tubeTag = i;
+			GameObject tube = transform.GetChild(i).gameObject;
+			tube.transform.localPosition = new Vector3(0f, 0f, i * tubeGap);
+			tube.GetComponentInChildren<VortexTube>().tubeTag = i;
 		}
 	}
 
@@ -51,19 +50,19 @@ public class TubeController : MonoBehaviour
 		// Kept so stopTubeBlinking can restore it.
 		tubecol = col;
 		int selectedTube = UserDefaultsHandler.getSelectedTube();
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
-			gameObject.GetComponent<MeshRenderer>().material.color = col;
-			gameObject.GetComponent<MeshRenderer>().material.mainTexture = spr;
+			GameObject tube = transform.GetChild(i).gameObject;
+			tube.GetComponent<MeshRenderer>().material.color = col;
+			tube.GetComponent<MeshRenderer>().material.mainTexture = spr;
 			// Tubes 9 to 15 tile their texture 6 by 4; every other tube tiles 8 by 8.
 			if (selectedTube < 9 || selectedTube > 15)
 			{
-				gameObject.GetComponent<MeshRenderer>().material.mainTextureScale = new Vector2(8f, 8f);
+				tube.GetComponent<MeshRenderer>().material.mainTextureScale = new Vector2(8f, 8f);
 			}
 			else
 			{
-				gameObject.GetComponent<MeshRenderer>().material.mainTextureScale = new Vector2(6f, 4f);
+				tube.GetComponent<MeshRenderer>().material.mainTextureScale = new Vector2(6f, 4f);
 			}
 		}
 	}
@@ -71,22 +70,22 @@ public class TubeController : MonoBehaviour
 	public void blinkTubes()
 	{
 		// One colour is picked for all tubes; powerUpCol must not be empty.
-		Color endValue = powerUpCol[UnityEngine.Random.Range(0, powerUpCol.Count)];
-		for (int i = 0; i < base.transform.childCount; i++)
+		Color blinkColor = powerUpCol[UnityEngine.Random.Range(0, powerUpCol.Count)];
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
+			GameObject tube = transform.GetChild(i).gameObject;
 			// Loops forever until stopTubeBlinking kills the tween.
-			gameObject.GetComponent<MeshRenderer>().material.DOColor(endValue, 0.2f).SetLoops(-1, LoopType.Yoyo);
+			tube.GetComponent<MeshRenderer>().material.DOColor(blinkColor, 0.2f).SetLoops(-1, LoopType.Yoyo);
 		}
 	}
 
 	public void stopTubeBlinking()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
-			gameObject.GetComponent<MeshRenderer>().material.DOKill();
-			gameObject.GetComponent<MeshRenderer>().material.color = tubecol;
+			GameObject tube = transform.GetChild(i).gameObject;
+			tube.GetComponent<MeshRenderer>().material.DOKill();
+			tube.GetComponent<MeshRenderer>().material.color = tubecol;
 		}
 	}
 
@@ -99,18 +98,18 @@ public class TubeController : MonoBehaviour
 		int tubeTag = stripObj.GetComponentInChildren<VortexTube>().tubeTag;
 		// The segment with the previous tag is the last one in the chain, wrapping from tag 0 to
 		// the highest tag.
-		int num = tubeTag - 1;
+		int previousTag = tubeTag - 1;
 		if (tubeTag == 0)
 		{
-			num = base.transform.childCount - 1;
+			previousTag = transform.childCount - 1;
 		}
 		GameObject lastObstacle = stripObj;
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
-			if (gameObject.GetComponentInChildren<VortexTube>().tubeTag == num)
+			GameObject tube = transform.GetChild(i).gameObject;
+			if (tube.GetComponentInChildren<VortexTube>().tubeTag == previousTag)
 			{
-				lastObstacle = gameObject;
+				lastObstacle = tube;
 				break;
 			}
 		}
