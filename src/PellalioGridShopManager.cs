@@ -158,12 +158,12 @@ public class PellalioGridShopManager : MonoBehaviour {
     }
 
     void setAllTubeImages () {
-        GameObject ballScrollview = GameObject.FindGameObjectWithTag ("Tubes");
+        GameObject tubeScrollview = GameObject.FindGameObjectWithTag ("Tubes");
 
         // Children 0 to 2 keep the images they already have. From child 3 on, child i loads
         // "Tubes/Tube" + i.
-        for (int i = 3; i < ballScrollview.transform.childCount; i++) {
-            GameObject objButton = ballScrollview.transform.GetChild (i).gameObject;
+        for (int i = 3; i < tubeScrollview.transform.childCount; i++) {
+            GameObject objButton = tubeScrollview.transform.GetChild (i).gameObject;
             GameObject objImg = objButton.transform.GetChild (0).gameObject;
 
             Sprite image = Resources.Load ("Tubes/Tube" + i, typeof (Sprite)) as Sprite;
@@ -305,12 +305,12 @@ public class PellalioGridShopManager : MonoBehaviour {
     /// Precondition: the tube scroll must be active, or the tag lookup finds nothing.
     /// </summary>
     void setAllTubeStatus () {
-        GameObject ballScrollview = GameObject.FindGameObjectWithTag ("Tubes");
+        GameObject tubeScrollview = GameObject.FindGameObjectWithTag ("Tubes");
 
         int selectedTubeIndex = UserDefaultsHandler.getSelectedTube ();
 
-        for (int i = 0; i < ballScrollview.transform.childCount; i++) {
-            GameObject objButton = ballScrollview.transform.GetChild (i).gameObject;
+        for (int i = 0; i < tubeScrollview.transform.childCount; i++) {
+            GameObject objButton = tubeScrollview.transform.GetChild (i).gameObject;
 
             // Child 0 is the random-tube slot. Its check mark reflects only the random flag.
             if (i == 0) {
@@ -622,20 +622,20 @@ public class PellalioGridShopManager : MonoBehaviour {
     }
 
     public void oneTubeClicked (GameObject obj) {
-        int charIndex = obj.transform.GetSiblingIndex ();
+        int tubeIndex = obj.transform.GetSiblingIndex ();
 
-        if (charIndex == 0) {
+        if (tubeIndex == 0) {
             PlayerPrefs.SetInt (UserDefaultsHandler.isVortexRandomSelector, 1);
             setAllTubeStatus ();
         } else {
             // Random-tube mode is cleared for every tile except slot 0, including a locked tile
             // that only opens the popup.
             PlayerPrefs.SetInt (UserDefaultsHandler.isVortexRandomSelector, 0);
-            charIndex--;
+            tubeIndex--;
 
-            if (UserDefaultsHandler.isTubeLockStatusInBool (UserDefaultsHandler.TubePrefix + charIndex)) {
+            if (UserDefaultsHandler.isTubeLockStatusInBool (UserDefaultsHandler.TubePrefix + tubeIndex)) {
                 popUp.SetActive (true);
-                popUp.GetComponent<BallPopUpController> ().showTube (charIndex);
+                popUp.GetComponent<BallPopUpController> ().showTube (tubeIndex);
                 popUp.GetComponentInChildren<EMOpenCloseMotion> ().Open (false);
 
                 hideAllButtons ();
@@ -643,19 +643,19 @@ public class PellalioGridShopManager : MonoBehaviour {
 
                 // The popup shows the active or the inactive gem button, depending on whether the
                 // current balance covers the price.
-                if (tubePrice (charIndex) <= UserDefaultsHandler.getGems ()) {
+                if (tubePrice (tubeIndex) <= UserDefaultsHandler.getGems ()) {
                     btnCurrencyActive.SetActive (true);
                     GameObject textGems = btnCurrencyActive.transform.GetChild (0).gameObject;
-                    textGems.GetComponent<Text> ().text = "" + tubePrice (charIndex);
+                    textGems.GetComponent<Text> ().text = "" + tubePrice (tubeIndex);
                 } else {
                     btnCurrencyInActive.SetActive (true);
                     GameObject textGems = btnCurrencyInActive.transform.GetChild (0).gameObject;
-                    textGems.GetComponent<Text> ().text = "" + tubePrice (charIndex);
+                    textGems.GetComponent<Text> ().text = "" + tubePrice (tubeIndex);
                 }
 
-                selectedTube = charIndex;
+                selectedTube = tubeIndex;
             } else {
-                UserDefaultsHandler.saveTubeSelected (charIndex);
+                UserDefaultsHandler.saveTubeSelected (tubeIndex);
                 setAllTubeStatus ();
             }
         }
