@@ -161,7 +161,7 @@ public class CubeFlowerController : MonoBehaviour {
     private void setCoinAtSpike(GameObject spike)
     {
 
-        GameObject coin = poolManagerScript.getObstacle(0);
+        GameObject coin = poolManagerScript.getObstacle((int)GameManagerBuildBox.Obstacles.Coin);
         coin.transform.position = spike.transform.position;
         coin.transform.parent = spike.transform.parent;
         coin.transform.localPosition = spike.transform.localPosition;

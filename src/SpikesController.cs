@@ -156,7 +156,7 @@ public class SpikesController : MonoBehaviour
 
 	private void setCoinAtSpike(GameObject spike)
 	{
-		GameObject obstacle = poolManagerScript.getObstacle(0);
+		GameObject obstacle = poolManagerScript.getObstacle((int)GameManagerBuildBox.Obstacles.Coin);
 		obstacle.transform.position = spike.transform.position;
 		obstacle.transform.parent = spike.transform.parent;
 		obstacle.transform.localPosition = spike.transform.localPosition;
