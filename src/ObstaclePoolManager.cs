@@ -21,7 +21,7 @@ public class ObstaclePoolManager : MonoBehaviour {
 				return obj;
 			}
 		}
-		GameObject newObj= Instantiate (prefabs [index]) as GameObject;
+		GameObject newObj= Instantiate (prefabs [index]);
 		instances [index].Add (newObj);
 		return newObj;
 	}

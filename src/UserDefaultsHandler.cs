@@ -33,7 +33,7 @@ public class UserDefaultsHandler {
 	const string selectedCharKey = "SelectedChar", selectedTubeKey = "SelectedTube";
 	const string progressBarLevelKey = "ProgressBarLevel", progressBarPercentageKey = "ProgressBarPercentage";
 	const string levelBoosterKey = "LevelBooster", currencyMultiKey = "CurrencyMultiplier";
-	const string currencyMultiRoundKey = "CurrencyMultiplierRound", dayKey = "isNight";
+	const string currencyMultiRoundKey = "CurrencyMultiplierRound", nightKey = "isNight";
 	const string unlockAllCharsKey = "UnlockAllCharacters", unlockAllPremiumKey = "UnlockAllPremiumChars";
 
 	/// <summary>
@@ -146,5 +146,5 @@ public class UserDefaultsHandler {
 	/// <summary>
 	/// Flips the saved day/night flag (missing reads day).
 	/// </summary>
-	public static void toggleDay () { PlayerPrefs.SetInt (dayKey, PlayerPrefs.GetInt (dayKey) == 1 ? 0 : 1); }
+	public static void toggleDay () { PlayerPrefs.SetInt (nightKey, PlayerPrefs.GetInt (nightKey) == 1 ? 0 : 1); }
 }

@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static List<Collider> colliders = new List<Collider> ();
 		internal static List<GameObject> pendingWake = new List<GameObject> ();
 		internal static int deferWake;
-		internal static bool loadingScene => deferWake > 0;
+		internal static bool wakeDeferred => deferWake > 0;
 		internal static List<Invocation> invokes = new List<Invocation> ();
 		internal static List<Coroutine> coroutines = new List<Coroutine> ();
 		static List<Object> destroyQueue = new List<Object> ();
@@ -127,7 +127,7 @@ namespace UnityEngine
 		public static void Step ()
 		{
 			FrameCount++;
-			Time.time = (float)(Time.time + (double)Time.deltaTime);
+			Time.time += Time.deltaTime;
 			Input.beginFrame ();
 			for (int round = 0; round < 10; round++) {
 				MonoBehaviour[] toStart = behaviours.Where (b => !b.started && runs (b)).ToArray ();
@@ -486,7 +486,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Vector3 mousePosition;
-		static bool held, prevHeld, down, up;
+		static bool held, frameHeld, down, up;
 		static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode> (), keys = new HashSet<KeyCode> ();
 
 		public static void SetMouseButton (bool isHeld) { held = isHeld; }
@@ -494,16 +494,16 @@ namespace UnityEngine
 
 		internal static void beginFrame ()
 		{
-			down = held && !prevHeld;
-			up = !held && prevHeld;
-			prevHeld = held;
+			down = held && !frameHeld;
+			up = !held && frameHeld;
+			frameHeld = held;
 			keys = pendingKeys;
 			pendingKeys = new HashSet<KeyCode> ();
 		}
 
 		public static bool GetMouseButtonDown (int button) => button == 0 && down;
 		public static bool GetMouseButtonUp (int button) => button == 0 && up;
-		public static bool GetMouseButton (int button) => button == 0 && prevHeld;
+		public static bool GetMouseButton (int button) => button == 0 && frameHeld;
 		public static bool GetKeyDown (KeyCode key) => keys.Contains (key);
 	}
 

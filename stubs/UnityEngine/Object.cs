@@ -108,7 +108,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance (type);
 			c.attach (this);
-			if (c is MonoBehaviour b && !Engine.loadingScene && activeInHierarchy && !isAsset) {
+			if (c is MonoBehaviour b && !Engine.wakeDeferred && activeInHierarchy && !isAsset) {
 				Engine.wake (b);
 			}
 			return c;
