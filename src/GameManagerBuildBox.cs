@@ -619,12 +619,6 @@ public class GameManagerBuildBox : MonoBehaviour {
 				int randomIndex = UnityEngine.Random.Range (0, fixedObstacleValues.Count);
 				obstacleNum = fixedObstacleValues [randomIndex];
 			}
-
-			// Here score counts phases in the stage, not points. With score 3 the stage ends after
-			// four phases, because sequentialIndex starts at -1.
-			if (sequentialIndex >= currentGamePlay.score) {
-				updateGamePlay ();
-			}
 		} else {
 			squentialPhaseCount++;			
 			if(squentialPhaseCount >= squentialMaxPhaseCount)
@@ -637,12 +631,15 @@ public class GameManagerBuildBox : MonoBehaviour {
 			{
 				sequentialIndex= 0;
 			}
-			// A Squential stage walks fixedObstacleValues in order, one kind a phase; as in Random
-			// stages, the kind reached at the stage's score starts the next stage.
+			// A Squential stage walks fixedObstacleValues in order, one kind a phase.
 			obstacleNum = fixedObstacleValues [sequentialIndex % fixedObstacleValues.Count];
-			if (sequentialIndex >= currentGamePlay.score) {
-				updateGamePlay ();
-			}
+		}
+
+		// Here score counts phases in the stage, not points. With score 3 a Random stage ends after
+		// four phases, because sequentialIndex starts at -1; a Squential one, which starts it at 0,
+		// after three. In both, the kind reached at the stage's score starts the next stage.
+		if (sequentialIndex >= currentGamePlay.score) {
+			updateGamePlay ();
 		}
 
 		if (currentGamePlay.gamePlayType == GamePlayType.Random) {
